@@ -1,0 +1,8 @@
+namespace StorageCommon
+{
+    public enum NgsaDiskConcatenationMemberDomain
+    {
+        NgsaDiskConcatenationStandalone,
+        NgsaDiskConcatenationMember
+    }
+}

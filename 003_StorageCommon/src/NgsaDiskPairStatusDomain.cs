@@ -1,0 +1,9 @@
+namespace StorageCommon
+{
+    public enum NgsaDiskPairStatusDomain
+    {
+        Unknown,
+        Valid,
+        NotValid
+    }
+}

@@ -1,0 +1,9 @@
+namespace StorageCommon
+{
+    public enum NgsaDiskValidStatusDomain
+    {
+        Unknown,
+        Valid,
+        NotValid
+    }
+}

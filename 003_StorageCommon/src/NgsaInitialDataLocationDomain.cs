@@ -1,0 +1,9 @@
+namespace StorageCommon
+{
+    public enum NgsaInitialDataLocationDomain
+    {
+        Unknown,
+        SlowDisk,
+        FastDisk
+    }
+}

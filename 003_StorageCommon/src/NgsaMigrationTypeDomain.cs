@@ -1,0 +1,10 @@
+namespace StorageCommon
+{
+    public enum NgsaMigrationTypeDomain
+    {
+        Unknown,
+        None,
+        Initial,
+        Block
+    }
+}

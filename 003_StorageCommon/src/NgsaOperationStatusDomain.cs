@@ -1,0 +1,10 @@
+namespace StorageCommon
+{
+    public enum NgsaOperationStatusDomain
+    {
+        Unknown,
+        Idle,
+        InProgress,
+        Failed
+    }
+}

@@ -1,0 +1,9 @@
+namespace StorageCommon
+{
+    public enum NgsaPinningStatusDomain
+    {
+        Unknown,
+        NotPinned,
+        Pinned
+    }
+}

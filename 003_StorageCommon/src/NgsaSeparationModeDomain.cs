@@ -1,0 +1,9 @@
+namespace StorageCommon
+{
+    public enum NgsaSeparationModeDomain
+    {
+        Unknown,
+        Safe,
+        Unsafe
+    }
+}

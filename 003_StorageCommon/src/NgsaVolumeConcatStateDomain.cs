@@ -1,0 +1,9 @@
+namespace StorageCommon
+{
+    public enum NgsaVolumeConcatStateDomain
+    {
+        Unknown,
+        NotConcatenated,
+        Concatenated
+    }
+}
