@@ -1,4 +1,3 @@
-using PSI.Api;
 using System;
 using System.Collections.Generic;
 

@@ -163,7 +163,7 @@ namespace PSI
                 }
             }
 
-            if (ConvertToSsiStripSize(NewVolume.StripSize) == StripSizeDomain.Unknown)
+            if (ConvertToSsiStripSize(NewVolume.StripSize) == PsiData.managed_StripSize.MANAGED_STRIPSIZE_UNKNOWN)
             {
                 validationError = new PsiActionValidationException(Action, "NewVolume.StripSize",
                     "NewVolume.StripSize must not be unknown");

@@ -1,4 +1,3 @@
-using PSI.Api;
 using System;
 using System.Collections.Generic;
 
@@ -102,7 +101,7 @@ namespace PSI
         validationError = new PsiActionValidationException( Action, "Volume", "VolumeData object is detached" );
         return false;
       }
-      if( Volume.State != Api.VolumeStateDomain.Normal )
+      if( Volume.State != VolumeStateDomain.Normal )
       {
         validationError = new PsiActionValidationException( Action, "Volume", "Cannot expand a volume that is not in the \"Normal\" state" );
         return false;

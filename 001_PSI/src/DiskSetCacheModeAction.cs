@@ -69,12 +69,12 @@ namespace PSI
                 throw validationError;
             }
 
-            // Disk is non-null because Validate passed; CacheMode is validated but not included
-            // among the request keys.
+            // Disk is non-null because Validate passed.
             return new Dictionary<string, object>
             {
                 {"name", Enum.GetName(Action.GetType(), Action)},
-                {"disk", Disk.DeviceID}
+                {"disk", Disk.DeviceID},
+                {"cacheMode", CacheMode}
             };
         }
 

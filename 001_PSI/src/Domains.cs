@@ -470,7 +470,16 @@ namespace PSI
         CacheVolumeCreateFromDisks,
         VolumeSetCacheMode,
         DiskSetCacheMode,
-        CacheVolumeCreateFromArray
+        CacheVolumeCreateFromArray,
+        CreateCacheAndDataVolumeUpdateReason,
+        SetSpindownPolicyVolumeUpdateReason,
+        SetSpindownPolicyDiskUpdateReason,
+        SetBufferFlush,
+        NgsaEnableConcatenatedDisk,
+        NgsaSeparateConcatenatedDisk,
+        NgsaSwitchToCacheDisk,
+        ShrinkLastPartitionOnDisk,
+        ConfigureLakeTiny
     } // End enum UpdateReasonDomain
 
     public enum VolumeCachePolicyDomain

@@ -21,7 +21,7 @@ namespace PSI
         /// Private so instances come only through Create; the base call fixes the action to
         /// ConfigureLakeTiny.
         /// </summary>
-        private LakeTinyConfigureAction() : base(StorageCommon.UpdateReasonDomain.ConfigureLakeTiny)
+        private LakeTinyConfigureAction() : base(UpdateReasonDomain.ConfigureLakeTiny)
         {
         }
 

@@ -1,4 +1,4 @@
-using PSI.StorageCommon;
+using StorageCommon;
 using System;
 using System.Collections.Generic;
 using System.Data;

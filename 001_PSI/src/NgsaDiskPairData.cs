@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using PSI.StorageCommon;
+using StorageCommon;
 using PSI;
 
 namespace PSI

@@ -7,6 +7,173 @@ namespace PSI
     using StorageCommon;
 
     /// <summary>
+    /// Base of every PSI action. An action names its update reason, checks its own settings in
+    /// Validate and turns them into the request dictionary sent to the driver in ToDictionary.
+    /// </summary>
+    public abstract class PsiAction
+    {
+        /// <summary>
+        /// Bytes a volume name must not contain. The callers already limit a name to printable
+        /// ASCII (0x20 to 0x7E); these are the printable characters a Windows volume label rejects.
+        /// </summary>
+        protected static readonly byte[] INVALID_VOLUME_NAME_CHARS = new byte[]
+        {
+            (byte)'\\', (byte)'/', (byte)':', (byte)'*', (byte)'?', (byte)'"', (byte)'<', (byte)'>', (byte)'|'
+        };
+
+        /// <summary>
+        /// Subclasses pass the update reason of their action; it is sent as the request "name".
+        /// </summary>
+        /// <param name="action">The update reason of the action.</param>
+        protected PsiAction(UpdateReasonDomain action)
+        {
+            this.Action = action;
+        }
+
+        /// <summary>
+        /// The update reason of this action.
+        /// </summary>
+        public UpdateReasonDomain Action { get; }
+
+        /// <summary>
+        /// The system state the driver returned for this action. The model stores it here before
+        /// it checks the result, so it is available even when the action failed.
+        /// </summary>
+        public Dictionary<int, object> systemState { get; internal set; }
+
+        /// <summary>
+        /// Validates the settings of the action.
+        /// </summary>
+        /// <param name="validationError">The error of the first broken rule; on success an
+        /// exception carrying only the action.</param>
+        /// <returns>True if validation passes, else false.</returns>
+        public abstract bool Validate(out PsiActionValidationException validationError);
+
+        /// <summary>
+        /// Returns the request dictionary of the action.
+        /// </summary>
+        /// <returns>The request, with the update reason's name under "name".</returns>
+        /// <exception cref="PsiActionValidationException">Thrown when validation fails.</exception>
+        public abstract Dictionary<string, object> ToDictionary();
+
+        /// <summary>
+        /// Converts a RAID level to the driver's value; the inverse of ConvertTo. Levels the driver
+        /// has no value for (RAID3, RAID30, RAID50, RAID60) give managed_UNKNOWN.
+        /// </summary>
+        protected internal static PsiData.managed_RaidLevel ConvertToSsiRaidLevel(RaidLevelDomain raidLevel)
+        {
+            switch (raidLevel)
+            {
+                case RaidLevelDomain.RAID0:
+                    return PsiData.managed_RaidLevel.MANAGED_RAID0;
+                case RaidLevelDomain.RAID1:
+                    return PsiData.managed_RaidLevel.MANAGED_RAID1;
+                case RaidLevelDomain.RAID1e:
+                    return PsiData.managed_RaidLevel.MANAGED_RAID1E;
+                case RaidLevelDomain.RAID10:
+                    return PsiData.managed_RaidLevel.MANAGED_RAID10;
+                case RaidLevelDomain.IRRT:
+                    return PsiData.managed_RaidLevel.MANAGED_IRRT;
+                case RaidLevelDomain.RAID5:
+                    return PsiData.managed_RaidLevel.MANAGED_RAID5;
+                case RaidLevelDomain.RAID6:
+                    return PsiData.managed_RaidLevel.MANAGED_RAID6;
+                case RaidLevelDomain.RAIDSDR0:
+                    return PsiData.managed_RaidLevel.MANAGED_RAIDSDR0;
+                default:
+                    return PsiData.managed_RaidLevel.managed_UNKNOWN;
+            }
+        }
+
+        /// <summary>
+        /// Converts a strip size to the driver's value; the inverse of ConvertTo. Sizes the driver
+        /// has no value for (SS128MB) give MANAGED_STRIPSIZE_UNKNOWN.
+        /// </summary>
+        protected internal static PsiData.managed_StripSize ConvertToSsiStripSize(StripSizeDomain stripSize)
+        {
+            switch (stripSize)
+            {
+                case StripSizeDomain.SS2KB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_2_SECTOR;
+                case StripSizeDomain.SS4KB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_4_SECTOR;
+                case StripSizeDomain.SS8KB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_8_SECTOR;
+                case StripSizeDomain.SS16KB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_16_SECTOR;
+                case StripSizeDomain.SS32KB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_32_SECTOR;
+                case StripSizeDomain.SS64KB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_64_SECTOR;
+                case StripSizeDomain.SS128KB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_128K;
+                case StripSizeDomain.SS256KB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_256K;
+                case StripSizeDomain.SS512KB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_512K;
+                case StripSizeDomain.SS1MB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_1M;
+                case StripSizeDomain.SS2MB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_2M;
+                case StripSizeDomain.SS4MB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_4M;
+                case StripSizeDomain.SS8MB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_8M;
+                case StripSizeDomain.SS16MB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_16M;
+                case StripSizeDomain.SS32MB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_32M;
+                case StripSizeDomain.SS64MB:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_64M;
+                default:
+                    return PsiData.managed_StripSize.MANAGED_STRIPSIZE_UNKNOWN;
+            }
+        }
+
+        /// <summary>
+        /// Converts a RAID write hole policy to the driver's value; the inverse of ConvertTo.
+        /// Invalid gives MANAGED_WRITE_HOLE_INVALID.
+        /// </summary>
+        protected internal static PsiData.managed_RaidWriteHole ConvertToSsiRwhPolicy(RaidWriteHoleDomain rwhPolicy)
+        {
+            switch (rwhPolicy)
+            {
+                case RaidWriteHoleDomain.Off:
+                    return PsiData.managed_RaidWriteHole.MANAGED_WRITE_HOLE_OFF;
+                case RaidWriteHoleDomain.Distributed:
+                    return PsiData.managed_RaidWriteHole.MANAGED_WRITE_HOLE_DISTRIBUTED;
+                case RaidWriteHoleDomain.JournalingDrive:
+                    return PsiData.managed_RaidWriteHole.MANAGED_WRITE_HOLE_JOURNALING;
+                default:
+                    return PsiData.managed_RaidWriteHole.MANAGED_WRITE_HOLE_INVALID;
+            }
+        }
+
+        /// <summary>
+        /// Converts a spindown policy to the driver's value. Unknown gives
+        /// MANAGED_NVC_SPINDOWN_POLICY_UNKNOWN.
+        /// </summary>
+        protected internal static PsiData.managed_NvcSpindownPolicy ConvertToIsiNvcSpindownPolicy(NvcSpindownPolicyDomain spindownPolicy)
+        {
+            switch (spindownPolicy)
+            {
+                case NvcSpindownPolicyDomain.Off:
+                    return PsiData.managed_NvcSpindownPolicy.MANAGED_NVC_SPINDOWN_POLICY_OFF;
+                case NvcSpindownPolicyDomain.Performance:
+                    return PsiData.managed_NvcSpindownPolicy.MANAGED_NVC_SPINDOWN_POLICY_PERFORMANCE;
+                case NvcSpindownPolicyDomain.Balanced:
+                    return PsiData.managed_NvcSpindownPolicy.MANAGED_NVC_SPINDOWN_POLICY_BALANCED;
+                case NvcSpindownPolicyDomain.PowerSaver:
+                    return PsiData.managed_NvcSpindownPolicy.MANAGED_NVC_SPINDOWN_POLICY_POWER_SAVER;
+                case NvcSpindownPolicyDomain.Default:
+                    return PsiData.managed_NvcSpindownPolicy.MANAGED_NVC_SPINDOWN_POLICY_DEFAULT;
+                default:
+                    return PsiData.managed_NvcSpindownPolicy.MANAGED_NVC_SPINDOWN_POLICY_UNKNOWN;
+            }
+        }
+    }
+
+    /// <summary>
     /// CreateCacheAndDataVolume is used to create a Cache And Data Volume
     /// </summary>
     public class CreateCacheAndDataVolume : PsiAction

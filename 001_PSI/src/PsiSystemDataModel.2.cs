@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using StorageCommon;
 
 namespace PSI
 {
@@ -89,7 +90,7 @@ namespace PSI
         /// Input of the wrong enum type is matched by number only. Values with no mapping throw
         /// with the value's name and number, and an unlisted T throws "not supported".
         /// </summary>
-        private static T ConvertTo<T>(Enum from) where T : struct, IConvertible
+        internal static T ConvertTo<T>(Enum from) where T : struct, IConvertible
         {
             string name = Enum.GetName(from.GetType(), from);
             // Switching on the numeric value lets any enum be passed in. It only makes sense if
@@ -370,8 +371,7 @@ namespace PSI
                             return (T)Enum.ToObject(typeof(T), StripSizeDomain.SS128KB);
                         case PsiData.managed_StripSize.MANAGED_STRIPSIZE_16M:
                             return (T)Enum.ToObject(typeof(T), StripSizeDomain.SS16MB);
-                        // The driver's sector-counted sizes map to KB sizes. Note that 2_SECTOR
-                        // maps to SS32KB, the same as 32_SECTOR.
+                        // The driver's sector-counted sizes map to KB sizes.
                         case PsiData.managed_StripSize.MANAGED_STRIPSIZE_16_SECTOR:
                             return (T)Enum.ToObject(typeof(T), StripSizeDomain.SS16KB);
                         case PsiData.managed_StripSize.MANAGED_STRIPSIZE_1M:
@@ -381,7 +381,7 @@ namespace PSI
                         case PsiData.managed_StripSize.MANAGED_STRIPSIZE_2M:
                             return (T)Enum.ToObject(typeof(T), StripSizeDomain.SS2MB);
                         case PsiData.managed_StripSize.MANAGED_STRIPSIZE_2_SECTOR:
-                            return (T)Enum.ToObject(typeof(T), StripSizeDomain.SS32KB);
+                            return (T)Enum.ToObject(typeof(T), StripSizeDomain.SS2KB);
                         case PsiData.managed_StripSize.MANAGED_STRIPSIZE_32M:
                             return (T)Enum.ToObject(typeof(T), StripSizeDomain.SS32MB);
                         case PsiData.managed_StripSize.MANAGED_STRIPSIZE_32_SECTOR:
@@ -596,6 +596,122 @@ namespace PSI
                             throw new Exception(exMessage);
                     }
 
+                case nameof(NgsaDiskValidStatusDomain):
+
+                    switch ((PsiData.managed_NGSA_DISK_VALID_STATUS)num)
+                    {
+                        case PsiData.managed_NGSA_DISK_VALID_STATUS.NGSA_DISK_VALID_STATUS_UNKNOWN:
+                            return (T)Enum.ToObject(typeof(T), NgsaDiskValidStatusDomain.Unknown);
+                        case PsiData.managed_NGSA_DISK_VALID_STATUS.NGSA_DISK_VALID:
+                            return (T)Enum.ToObject(typeof(T), NgsaDiskValidStatusDomain.Valid);
+                        case PsiData.managed_NGSA_DISK_VALID_STATUS.NGSA_DISK_NOT_VALID:
+                            return (T)Enum.ToObject(typeof(T), NgsaDiskValidStatusDomain.NotValid);
+                        default:
+                            throw new Exception(exMessage);
+                    }
+
+                case nameof(NgsaDiskPairStatusDomain):
+
+                    switch ((PsiData.managed_NGSA_DISK_PAIR_STATUS)num)
+                    {
+                        case PsiData.managed_NGSA_DISK_PAIR_STATUS.NGSA_DISK_PAIR_STATUS_UNKNOWN:
+                            return (T)Enum.ToObject(typeof(T), NgsaDiskPairStatusDomain.Unknown);
+                        case PsiData.managed_NGSA_DISK_PAIR_STATUS.NGSA_DISK_PAIR_VALID:
+                            return (T)Enum.ToObject(typeof(T), NgsaDiskPairStatusDomain.Valid);
+                        case PsiData.managed_NGSA_DISK_PAIR_STATUS.NGSA_DISK_PAIR_NOT_VALID:
+                            return (T)Enum.ToObject(typeof(T), NgsaDiskPairStatusDomain.NotValid);
+                        default:
+                            throw new Exception(exMessage);
+                    }
+
+                case nameof(NgsaInitialDataLocationDomain):
+
+                    switch ((PsiData.managed_NGSA_INITIAL_DATA_LOCATION)num)
+                    {
+                        case PsiData.managed_NGSA_INITIAL_DATA_LOCATION.NGSA_INITIAL_DATA_LOCATION_UNKNOWN:
+                            return (T)Enum.ToObject(typeof(T), NgsaInitialDataLocationDomain.Unknown);
+                        case PsiData.managed_NGSA_INITIAL_DATA_LOCATION.NGSA_INITIAL_DATA_LOCATION_SLOW_DISK:
+                            return (T)Enum.ToObject(typeof(T), NgsaInitialDataLocationDomain.SlowDisk);
+                        case PsiData.managed_NGSA_INITIAL_DATA_LOCATION.NGSA_INITIAL_DATA_LOCATION_FAST_DISK:
+                            return (T)Enum.ToObject(typeof(T), NgsaInitialDataLocationDomain.FastDisk);
+                        default:
+                            throw new Exception(exMessage);
+                    }
+
+                case nameof(NgsaSeparationModeDomain):
+
+                    switch ((PsiData.managed_NGSA_SEPARATION_MODE)num)
+                    {
+                        case PsiData.managed_NGSA_SEPARATION_MODE.NGSA_SEPARATION_MODE_UNKNOWN:
+                            return (T)Enum.ToObject(typeof(T), NgsaSeparationModeDomain.Unknown);
+                        case PsiData.managed_NGSA_SEPARATION_MODE.NGSA_SEPARATION_MODE_SAFE:
+                            return (T)Enum.ToObject(typeof(T), NgsaSeparationModeDomain.Safe);
+                        case PsiData.managed_NGSA_SEPARATION_MODE.NGSA_SEPARATION_MODE_UNSAFE:
+                            return (T)Enum.ToObject(typeof(T), NgsaSeparationModeDomain.Unsafe);
+                        default:
+                            throw new Exception(exMessage);
+                    }
+
+                case nameof(NgsaMigrationTypeDomain):
+
+                    switch ((PsiData.managed_NGSA_MIGRATION_TYPE)num)
+                    {
+                        case PsiData.managed_NGSA_MIGRATION_TYPE.NGSA_MIGRATION_TYPE_UNKNOWN:
+                            return (T)Enum.ToObject(typeof(T), NgsaMigrationTypeDomain.Unknown);
+                        case PsiData.managed_NGSA_MIGRATION_TYPE.NGSA_MIGRATION_TYPE_NONE:
+                            return (T)Enum.ToObject(typeof(T), NgsaMigrationTypeDomain.None);
+                        case PsiData.managed_NGSA_MIGRATION_TYPE.NGSA_MIGRATION_TYPE_INITIAL:
+                            return (T)Enum.ToObject(typeof(T), NgsaMigrationTypeDomain.Initial);
+                        case PsiData.managed_NGSA_MIGRATION_TYPE.NGSA_MIGRATION_TYPE_BLOCK:
+                            return (T)Enum.ToObject(typeof(T), NgsaMigrationTypeDomain.Block);
+                        default:
+                            throw new Exception(exMessage);
+                    }
+
+                case nameof(NgsaVolumeConcatStateDomain):
+
+                    switch ((PsiData.managed_NGSA_VOLUME_CONCAT_STATE)num)
+                    {
+                        case PsiData.managed_NGSA_VOLUME_CONCAT_STATE.NGSA_VOLUME_CONCAT_STATE_UNKNOWN:
+                            return (T)Enum.ToObject(typeof(T), NgsaVolumeConcatStateDomain.Unknown);
+                        case PsiData.managed_NGSA_VOLUME_CONCAT_STATE.NGSA_VOLUME_NOT_CONCATENATED:
+                            return (T)Enum.ToObject(typeof(T), NgsaVolumeConcatStateDomain.NotConcatenated);
+                        case PsiData.managed_NGSA_VOLUME_CONCAT_STATE.NGSA_VOLUME_CONCATENATED:
+                            return (T)Enum.ToObject(typeof(T), NgsaVolumeConcatStateDomain.Concatenated);
+                        default:
+                            throw new Exception(exMessage);
+                    }
+
+                case nameof(NgsaOperationStatusDomain):
+
+                    switch ((PsiData.managed_NGSA_OPERATION_STATUS)num)
+                    {
+                        case PsiData.managed_NGSA_OPERATION_STATUS.NGSA_OPERATION_STATUS_UNKNOWN:
+                            return (T)Enum.ToObject(typeof(T), NgsaOperationStatusDomain.Unknown);
+                        case PsiData.managed_NGSA_OPERATION_STATUS.NGSA_OPERATION_IDLE:
+                            return (T)Enum.ToObject(typeof(T), NgsaOperationStatusDomain.Idle);
+                        case PsiData.managed_NGSA_OPERATION_STATUS.NGSA_OPERATION_IN_PROGRESS:
+                            return (T)Enum.ToObject(typeof(T), NgsaOperationStatusDomain.InProgress);
+                        case PsiData.managed_NGSA_OPERATION_STATUS.NGSA_OPERATION_FAILED:
+                            return (T)Enum.ToObject(typeof(T), NgsaOperationStatusDomain.Failed);
+                        default:
+                            throw new Exception(exMessage);
+                    }
+
+                case nameof(NgsaPinningStatusDomain):
+
+                    switch ((PsiData.managed_NGSA_PINNING_STATUS)num)
+                    {
+                        case PsiData.managed_NGSA_PINNING_STATUS.NGSA_PINNING_STATUS_UNKNOWN:
+                            return (T)Enum.ToObject(typeof(T), NgsaPinningStatusDomain.Unknown);
+                        case PsiData.managed_NGSA_PINNING_STATUS.NGSA_NOT_PINNED:
+                            return (T)Enum.ToObject(typeof(T), NgsaPinningStatusDomain.NotPinned);
+                        case PsiData.managed_NGSA_PINNING_STATUS.NGSA_PINNED:
+                            return (T)Enum.ToObject(typeof(T), NgsaPinningStatusDomain.Pinned);
+                        default:
+                            throw new Exception(exMessage);
+                    }
+
                 default:
                     throw new Exception(string.Format("Conversion to type {0} is not supported.", typeof(T).Name));
             }
@@ -801,7 +917,7 @@ namespace PSI
 
 
         // Little helper function that cleans up the ugly cast from Dictionary<int, object> to a known type
-        private static T GetAs<T>(uint handle, Dictionary<int, object> systemState) where T : class
+        internal static T GetAs<T>(uint handle, Dictionary<int, object> systemState) where T : class
         {
             int handleCasted = Convert.ToInt32(handle);
 

@@ -207,7 +207,7 @@ namespace PSI
 
                 foreach (var raidLevel in raidInfo.raidLevelInfo.Values)
                 {
-                    if ((uint)raidLevel.raidLevel == (uint)RaidLevelDomain.Irrt)
+                    if (raidLevel.raidLevel == managed_RaidLevel.MANAGED_IRRT)
                     {
                         supportsIrrt = true;
                     }
@@ -269,9 +269,7 @@ namespace PSI
                     foreach (var supportedMigration in raidLevel.supportedMigrations)
                     {
                         // Verify that raid levels are different
-                        if ((uint)raidLevel.raidLevel != (uint)RaidLevelDomain.Simple &&
-                            (uint)raidLevel.raidLevel != (uint)RaidLevelDomain.LinearSpan &&
-                            raidLevel.raidLevel == supportedMigration.raidLevel)
+                        if (raidLevel.raidLevel == supportedMigration.raidLevel)
                         {
                             // From and To raid levels are the same, something must be wrong in ISI
 
@@ -548,7 +546,7 @@ namespace PSI
 
             // A VMD controller reports its driver version a second time under the VMDdriver
             // component, using the same version numbers.
-            if (controllerInfo.controllerType == PsiData.managed_ControllerType.INTEL_VROC_VMD)
+            if (controllerInfo.controllerType == PsiData.managed_ControllerType.MANAGED_CONTROLLERTYPE_VMD)
             {
                 versionData.ID = controllerInfo.controllerName;
                 versionData.Component = ComponentDomain.VMDdriver;
@@ -565,7 +563,7 @@ namespace PSI
                 }
             }
 
-            if (controllerInfo.controllerType == PsiData.managed_ControllerType.INTEL_VROC_NVME)
+            if (controllerInfo.controllerType == PsiData.managed_ControllerType.MANAGED_CONTROLLERTYPE_NVME)
             {
                 versionData.ID = controllerInfo.controllerName;
                 versionData.Component = ComponentDomain.NVMeDriver;
@@ -584,7 +582,7 @@ namespace PSI
 
             // Every controller except NVMe gets a pre-OS version row. UpdateNumber is not set
             // again here and keeps updateId from the assignments above.
-            if (controllerInfo.controllerType != PsiData.managed_ControllerType.INTEL_VROC_NVME)
+            if (controllerInfo.controllerType != PsiData.managed_ControllerType.MANAGED_CONTROLLERTYPE_NVME)
             {
                 versionData.ID = controllerInfo.controllerName;
                 versionData.Component = ComponentDomain.PreOs;

@@ -1971,6 +1971,60 @@ namespace PSI
             newRow["description"] = "User action to create a cache volume from an array.";
             targetTable.Rows.Add(newRow);
 
+            // Create a cache volume and a data volume
+            newRow = targetTable.NewRow();
+            newRow["UpdateReason"] = "CreateCacheAndDataVolumeUpdateReason";
+            newRow["description"] = "User action to create a cache volume and a data volume.";
+            targetTable.Rows.Add(newRow);
+
+            // Set spindown policy for a volume
+            newRow = targetTable.NewRow();
+            newRow["UpdateReason"] = "SetSpindownPolicyVolumeUpdateReason";
+            newRow["description"] = "User action to set the spindown policy for a volume.";
+            targetTable.Rows.Add(newRow);
+
+            // Set spindown policy for a disk
+            newRow = targetTable.NewRow();
+            newRow["UpdateReason"] = "SetSpindownPolicyDiskUpdateReason";
+            newRow["description"] = "User action to set the spindown policy for a cache disk.";
+            targetTable.Rows.Add(newRow);
+
+            // Set buffer flush
+            newRow = targetTable.NewRow();
+            newRow["UpdateReason"] = "SetBufferFlush";
+            newRow["description"] = "User action to set the buffer flush setting for a cache backed volume.";
+            targetTable.Rows.Add(newRow);
+
+            // NGSA enable concatenated disk
+            newRow = targetTable.NewRow();
+            newRow["UpdateReason"] = "NgsaEnableConcatenatedDisk";
+            newRow["description"] = "User action to concatenate a fast disk and a slow disk.";
+            targetTable.Rows.Add(newRow);
+
+            // NGSA separate concatenated disk
+            newRow = targetTable.NewRow();
+            newRow["UpdateReason"] = "NgsaSeparateConcatenatedDisk";
+            newRow["description"] = "User action to separate concatenated disks.";
+            targetTable.Rows.Add(newRow);
+
+            // NGSA switch to cache disk
+            newRow = targetTable.NewRow();
+            newRow["UpdateReason"] = "NgsaSwitchToCacheDisk";
+            newRow["description"] = "User action to switch a hybrid disk to its cache disk sub class code.";
+            targetTable.Rows.Add(newRow);
+
+            // Shrink last partition on disk
+            newRow = targetTable.NewRow();
+            newRow["UpdateReason"] = "ShrinkLastPartitionOnDisk";
+            newRow["description"] = "User action to shrink the last partition on a disk.";
+            targetTable.Rows.Add(newRow);
+
+            // Configure Lake Tiny
+            newRow = targetTable.NewRow();
+            newRow["UpdateReason"] = "ConfigureLakeTiny";
+            newRow["description"] = "User action to configure Lake Tiny.";
+            targetTable.Rows.Add(newRow);
+
             //do not allow client to make changes
             targetTable.DefaultView.AllowEdit = false;
             targetTable.DefaultView.AllowDelete = false;

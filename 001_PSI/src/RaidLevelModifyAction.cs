@@ -1,4 +1,3 @@
-using PSI.Api;
 using System;
 using System.Collections.Generic;
 
@@ -101,7 +100,7 @@ namespace PSI
         validationError = new PsiActionValidationException( Action, "Volume", "Volume VolumeData object must not be detached for volume modify action" );
         return false;
       }
-      if (PsiAction.ConvertToSsiStripSize( Volume.StripSize ) == PsiData.managed_StripeSize.eStripeSizeUnknown )
+      if (PsiAction.ConvertToSsiStripSize( Volume.StripSize ) == PsiData.managed_StripSize.MANAGED_STRIPSIZE_UNKNOWN )
       {
         validationError = new PsiActionValidationException( Action, "Volume.StripSize", string.Format( "Volume strip size of \"{0}\" ({0:d}) is unknown or unsupported", Volume.StripSize ) );
         return false;
@@ -139,7 +138,7 @@ namespace PSI
         validationError = new PsiActionValidationException( Action, "RaidLevel", string.Format("RAID level is not set for VolumeModify action") );
         return false; 
       }
-      if( PsiAction.ConvertToSsiRaidLevel( RaidLevel ) == PsiData.managed_RaidLevel.eRaidLevelUnknown )
+      if( PsiAction.ConvertToSsiRaidLevel( RaidLevel ) == PsiData.managed_RaidLevel.managed_UNKNOWN )
       {
         validationError = new PsiActionValidationException( Action, "RaidLevel", string.Format( "RAID level of \"{0}\" ({0:d}) is not valid for RaidLevelModify action", RaidLevel ) );
         return false;

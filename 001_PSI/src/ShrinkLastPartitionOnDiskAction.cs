@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CP;
 using StorageCommon;
 
 namespace PSI

@@ -172,7 +172,7 @@ namespace PSI
                 }
             }
 
-            if (ConvertToSsiStripSize(NewVolume.StripSize) == StripSizeDomain.Unknown)
+            if (ConvertToSsiStripSize(NewVolume.StripSize) == PsiData.managed_StripSize.MANAGED_STRIPSIZE_UNKNOWN)
             {
                 validationError = new PsiActionValidationException(Action, "NewVolume.StripSize", string.Format("New volume strip size of \"{0}\" ({0:d}) is unknown or unsupported", NewVolume.StripSize));
                 return false;

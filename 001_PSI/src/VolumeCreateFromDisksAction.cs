@@ -1,4 +1,3 @@
-using PSI.Api;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -182,7 +181,7 @@ namespace PSI
         validationError = new PsiActionValidationException( Action, "RaidLevel", string.Format( "RAID level is not set for CreateVolumeFromArray action" ) );
         return false;
       }
-      if( PsiAction.ConvertToSsiRaidLevel( RaidLevel ) == PsiData.managed_RaidLevel.eRaidLevelUnknown )
+      if( PsiAction.ConvertToSsiRaidLevel( RaidLevel ) == PsiData.managed_RaidLevel.managed_UNKNOWN )
       {
         validationError = new PsiActionValidationException( Action, "RaidLevel", string.Format( "RAID level of \"{0}\" ({0:d}) is not valid for VolumeCreateFromDisks action", RaidLevel ) );
         return false;
@@ -223,12 +222,12 @@ namespace PSI
           return false;
         }
       }
-      if (PsiAction.ConvertToSsiStripSize(NewVolume.StripSize) == PsiData.managed_StripeSize.eStripeSizeUnknown)
+      if (PsiAction.ConvertToSsiStripSize(NewVolume.StripSize) == PsiData.managed_StripSize.MANAGED_STRIPSIZE_UNKNOWN)
       {
         validationError = new PsiActionValidationException(Action, "NewVolume.StripSize", string.Format("New volume strip size of \"{0}\" ({0:d}) is unknown or unsupported", NewVolume.StripSize));
         return false;
       }
-      if (PsiAction.ConvertToSsiRwhPolicy(NewVolume.RaidWriteHole) == PsiData.managed_RaidWriteHole.eRwhPolicyUnknown)
+      if (PsiAction.ConvertToSsiRwhPolicy(NewVolume.RaidWriteHole) == PsiData.managed_RaidWriteHole.MANAGED_WRITE_HOLE_INVALID)
       {
         validationError = new PsiActionValidationException(Action, "NewVolume.RaidWriteHole", string.Format("New volume raid write hole of \"{0}\" ({0:d}) is invalid", NewVolume.RaidWriteHole));
         return false;

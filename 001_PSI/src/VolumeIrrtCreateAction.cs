@@ -30,8 +30,8 @@ namespace PSI
 		/// <returns>VolumeIrrtCreateAction</returns>		
 		public static VolumeIrrtCreateAction Create()
 		{
-			// SyncSetting starts as Invalid. Validate never checks it, and ToDictionary drops only
-			// Unknown, so Invalid is sent unless the caller changes it.
+			// SyncSetting starts as Invalid. Validate never checks it, and ToDictionary leaves
+			// Invalid out, so no "syncSetting" is sent unless the caller changes it.
 			return new VolumeIrrtCreateAction()
 			{
 				PartnerDisk = null,
@@ -69,8 +69,8 @@ namespace PSI
 				dict.Add("masterDisk", MasterDisk.DeviceID);
 			}
 			
-			// Only Unknown is left out of the request; any other value, Invalid included, is sent.
-			if (SyncSetting != IrrtSyncDomain.Unknown)
+			// Only Invalid is left out of the request; Manual and Automatic are sent.
+			if (SyncSetting != IrrtSyncDomain.Invalid)
 			{
 				dict.Add("syncSetting", SyncSetting);
 			}
@@ -80,8 +80,8 @@ namespace PSI
                 		// The volume is described by name and strip size only; TotalSize is not
                 		// sent and must be 0.
                 		dict.Add("volumeName", NewVolume.Volume);
-				// The same conversion is checked against Unknown in Validate, so an unsupported
-				// strip size never reaches here.
+				// The same conversion is checked against MANAGED_STRIPSIZE_UNKNOWN in Validate, so
+				// an unsupported strip size never reaches here.
 				dict.Add("stripSize", ConvertToSsiStripSize(NewVolume.StripSize));
 			}
 
@@ -204,7 +204,7 @@ namespace PSI
 			
 			// A strip size that does not map to a known SSI value is rejected. The message shows
 			// the name and the numeric value.
-			if (ConvertToSsiStripSize(NewVolume.StripSize) == SsiStripSizeDomain.Unknown)
+			if (ConvertToSsiStripSize(NewVolume.StripSize) == PsiData.managed_StripSize.MANAGED_STRIPSIZE_UNKNOWN)
 			{
 				validationError = new PsiActionValidationException(Action, "NewVolume.StripSize", String.Format("New volume strip size of \"{0}\" ({0:d}) is unknown or unsupported",NewVolume.StripSize));
 				return false;

@@ -77,7 +77,7 @@ namespace PSI
 			}
 			
 			// The current policy must be known; it is not checked for already being automatic.
-			if (Volume.IrrtSyncPolicy == IrrtSyncDomain.Unknown)
+			if (Volume.IrrtSyncPolicy == IrrtSyncDomain.Invalid)
 			{
 				validationError = new PsiActionValidationException(Action, "Volume", "Volume.IrrtSyncPolicy must not be Unknown");
 				return false;

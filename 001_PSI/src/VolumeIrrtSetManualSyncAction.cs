@@ -77,7 +77,7 @@ namespace PSI
 			}
 			
 			// The current policy must be known; whether it is already manual is not checked.
-			if (Volume.IrrtSyncPolicy == IrrtSyncDomain.Unknown)
+			if (Volume.IrrtSyncPolicy == IrrtSyncDomain.Invalid)
 			{
 				validationError = new PsiActionValidationException(Action, "Volume", "Volume.IrrtSyncPolicy must not be Unknown");
 				return false;

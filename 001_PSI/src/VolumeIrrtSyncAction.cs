@@ -77,8 +77,8 @@ namespace PSI
 				return false;
 			}
 			
-			// A volume whose sync policy is Unknown is refused.
-			if (Volume.IrrtSyncPolicy == IrrtSyncDomain.Unknown)
+			// A volume whose sync policy is Invalid is refused.
+			if (Volume.IrrtSyncPolicy == IrrtSyncDomain.Invalid)
 			{
 				validationError = new PsiActionValidationException(Action, "Volume", "Volume.IrrtSyncPolicy must not be Unknown");
 				return false;

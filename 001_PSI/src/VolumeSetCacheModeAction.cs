@@ -66,12 +66,12 @@ namespace PSI
                 throw validationError;
             }
 
-            // Volume is non-null here because Validate passed; CacheMode is validated but not
-            // written to the request.
+            // Volume is non-null here because Validate passed.
             return new Dictionary<string, object>
             {
                 {"name", Enum.GetName(Action.GetType(), Action)},
-                {"volume", Volume.VolumeID}
+                {"volume", Volume.VolumeID},
+                {"cacheMode", CacheMode}
             };
         }
 

@@ -1,4 +1,4 @@
-namespace SOLRENEX
+namespace PSI
 {
     public enum NvcSpindownPolicyDomain : int {
         /// <summary>

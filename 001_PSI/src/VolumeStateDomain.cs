@@ -1,4 +1,4 @@
-namespace SOLRENEX
+namespace PSI
 {
   /// <summary>
   /// Values are explicit and contiguous from 0 to 42, so a stored or exchanged number maps back to

@@ -1,16 +1,15 @@
 using System.Data;
 using System.Threading;
-using SOLRENEX.DatabaseMapping;
 
-namespace SOLRENEX
+namespace PSI
 {
-    public class SolrenexDataSet : DataSet, ILockForChanges
+    public class PsiDataSet : DataSet, ILockForChanges
     {
         private readonly object _updateLock;
         private DataLock _dataLock;
         private int _updateThreadId;
 
-        private SolrenexDataSet()
+        private PsiDataSet()
         {
             _updateLock = new object();
             _updateThreadId = 0;
@@ -23,9 +22,9 @@ namespace SOLRENEX
 
         public bool IsLocked => _dataLock != null;
 
-        public SolrenexSystemDataModel SystemDataModel { get; private set; }
+        public PsiSystemDataModel SystemDataModel { get; private set; }
 
-        public static SolrenexDataSet Create(string name) { return new SolrenexDataSet() { DataSetName = name }; }
+        public static PsiDataSet Create(string name) { return new PsiDataSet() { DataSetName = name }; }
 
         /// <summary>
         /// Clears the dataset's lock without unlocking its tables, so tables locked through
@@ -34,14 +33,14 @@ namespace SOLRENEX
         public void BreakLock() { _dataLock = null; }
 
         /// <summary>
-        /// Returns null when the base clone is not a SolrenexDataSet, since "as" yields null on a
+        /// Returns null when the base clone is not a PsiDataSet, since "as" yields null on a
         /// type mismatch.
         /// </summary>
-        public override DataSet Clone() { return base.Clone() as SolrenexDataSet; }
+        public override DataSet Clone() { return base.Clone() as PsiDataSet; }
         
-        public new SolrenexDataSet Copy() { return base.Copy() as SolrenexDataSet; }
+        public new PsiDataSet Copy() { return base.Copy() as PsiDataSet; }
 
-        public new SolrenexDataSet GetChanges() { return base.GetChanges() as SolrenexDataSet; }
+        public new PsiDataSet GetChanges() { return base.GetChanges() as PsiDataSet; }
 
         public bool IsLockedWith(DataLock dataLock) { return _dataLock == dataLock; }
 
@@ -109,14 +108,14 @@ namespace SOLRENEX
         private void LockTables()
         {
             foreach (var t in Tables)
-                if (t is SolrenexDataTable dataTable)
+                if (t is PsiDataTable dataTable)
                     dataTable.LockWith(ref _dataLock);
         }
 
         private void UnlockTables()
         {
             foreach (var t in Tables)
-                if (t is SolrenexDataTable dataTable)
+                if (t is PsiDataTable dataTable)
                     dataTable.Unlock(_dataLock);
         }
     }

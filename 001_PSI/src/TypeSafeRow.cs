@@ -5,7 +5,7 @@ using System.Data;
 /// Make stongly typed DataRow.
 /// </summary>
 
-namespace SOLRENEX
+namespace PSI
 {
     public class TypeSafeRow
     {

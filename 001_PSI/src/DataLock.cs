@@ -1,6 +1,6 @@
 using System;
 
-namespace SOLRENEX
+namespace PSI
 {
     /// <summary>
     /// Data Lock is a primative mutex that does not support queuing to take advantage of higher performance database transactions.
