@@ -7,8 +7,8 @@ namespace PsiData
     public class PsiError : Exception
     {
         public const int BusyErrorCode = 170;
-        internal const int UnknownHandleErrorCode = 6;
-        internal const int DataFileErrorCode = 2;
+        public const int UnknownHandleErrorCode = 6;
+        public const int DataFileErrorCode = 2;
 
         public PsiError(int errorCode, string error, string errorMessage, string debugInformation)
             : base(errorMessage)
