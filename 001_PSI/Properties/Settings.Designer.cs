@@ -17,42 +17,33 @@ namespace PSI.Properties {
         /// <summary>
         /// False means the simulator plug-in is never loaded.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool AllowSimulatorLoad {
             get {
                 return ((bool)(this["AllowSimulatorLoad"]));
-            }
-            set {
-                this["AllowSimulatorLoad"] = value;
             }
         }
         
         /// <summary>
         /// File name of the simulator plug-in, in the application's base directory.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("PsiSimulator.dll")]
         public string SimulatorName {
             get {
                 return ((string)(this["SimulatorName"]));
-            }
-            set {
-                this["SimulatorName"] = value;
             }
         }
         
         /// <summary>
         /// Milliseconds an update waits for the data set's update permission.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("5000")]
         public int DefaultWaitTime {
             get {
                 return ((int)(this["DefaultWaitTime"]));
-            }
-            set {
-                this["DefaultWaitTime"] = value;
             }
         }
     }

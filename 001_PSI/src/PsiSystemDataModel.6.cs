@@ -287,6 +287,7 @@ namespace PSI
             {
                 CancelUpdate(updateNumber);
                 RecordExceptonInDataSet(0, updateNumber, "Exception in LoadDriverData()", exception.Message, false, reason, exception);
+                InvokePsiOutOfBandErrorEvent(new object(), updateNumber, exception, DateTime.Now);
             }
 
             if (_staticSystemDataSet.HasUpdatePermission)
@@ -372,10 +373,15 @@ namespace PSI
         /// Reads the driver's system state into the data set under the open update. Rows of the
         /// driver's tables that the state no longer holds are deleted. False means the state
         /// could not be read or applied; the update is then already cancelled and the error
-        /// recorded.
+        /// recorded. A loaded simulator hears PreLoad and PostLoad around the start's load, and
+        /// PreUpdate and PostUpdate around every later reload; a false from either Pre skips it.
         /// </summary>
         private static bool UpdateDriverData(int updateId)
         {
+            var load = (string)_staticSystemDataSet.Tables["Updates"].Rows.Find(updateId)["UpdateReason"] == UpdateReasonDomain.DataLoad.ToString();
+            if (_simulationProvider != null && !(load ? _simulationProvider.PreLoad(_staticSystemDataSet, updateId) : _simulationProvider.PreUpdate(_staticSystemDataSet, updateId)))
+                return false;
+
             Dictionary<int, object> systemState;
             if (!_staticDataSource.GetSystemState(out systemState))
             {
@@ -453,6 +459,10 @@ namespace PSI
 
             foreach (var row in rowsToDelete)
                 row.Delete();
+            if (_simulationProvider != null && load)
+                _simulationProvider.PostLoad(dataset, updateId);
+            else if (_simulationProvider != null)
+                _simulationProvider.PostUpdate(dataset, updateId);
             return true;
         }
 

@@ -149,6 +149,7 @@ namespace PSI
                     CancelUpdate(updateNumber);
                     RecordExceptonInDataSet(0, updateNumber, "Exception in pollWorking_DoWork()", exception.Message, false,
                                                             UpdateReasonDomain.Unknown, exception);
+                    InvokePsiOutOfBandErrorEvent(new object(), updateNumber, exception, DateTime.Now);
                 }
                 finally
                 {

@@ -282,41 +282,110 @@ namespace PSI.Tests
             }
         }
 
-        [Fact]
-        public void TheSimulatorCanVetoAnAction()
+        /// <summary>
+        /// Starts the model with the test's simulator loaded (through the settings' indexer, as a
+        /// program's .config would set them) and runs the test with it, polling suspended.
+        /// </summary>
+        private static void WithSimulator(XDocument system, Action<PsiSystemDataModel> test)
         {
             var settings = Properties.Settings.Default;
             var allowLoad = settings.AllowSimulatorLoad;
             var simulatorName = settings.SimulatorName;
-            settings.AllowSimulatorLoad = true;
-            settings.SimulatorName = "PSI.Tests.dll";
+            settings["AllowSimulatorLoad"] = true;
+            settings["SimulatorName"] = "PSI.Tests.dll";
             AppDomain.CurrentDomain.SetData(VetoingSimulator.PostActionKey, null);
+            AppDomain.CurrentDomain.SetData(VetoingSimulator.VetoUpdateKey, null);
+            AppDomain.CurrentDomain.SetData(VetoingSimulator.HeardKey, new List<string>());
             try
             {
-                using (var model = TestSystem.Start())
-                {
-                    Assert.True(PsiSystemDataModel.ProcessAction(RescanAction.Create()));
-
-                    Assert.Empty(PsiDataSource.Requests);
-                    Assert.Equal("Rescan", AppDomain.CurrentDomain.GetData(VetoingSimulator.PostActionKey));
-                }
+                using (var model = TestSystem.Start(system))
+                    test(model);
             }
             finally
             {
-                settings.AllowSimulatorLoad = allowLoad;
-                settings.SimulatorName = simulatorName;
+                settings["AllowSimulatorLoad"] = allowLoad;
+                settings["SimulatorName"] = simulatorName;
             }
+        }
+
+        private static void Poll()
+        {
+            PsiSystemDataModel.PollingSuspended = false;
+            try
+            {
+                PsiSystemDataModel.pollWorker_DoWork();
+            }
+            finally
+            {
+                PsiSystemDataModel.PollingSuspended = true;
+            }
+        }
+
+        [Fact]
+        public void TheSimulatorCanVetoAnAction()
+        {
+            WithSimulator(null, model =>
+            {
+                Assert.True(PsiSystemDataModel.ProcessAction(RescanAction.Create()));
+
+                Assert.Empty(PsiDataSource.Requests);
+                Assert.Equal("Rescan", AppDomain.CurrentDomain.GetData(VetoingSimulator.PostActionKey));
+            });
+        }
+
+        [Fact]
+        public void TheSimulatorHearsTheLoadAndEveryReload()
+        {
+            WithSimulator(null, model =>
+            {
+                var heard = (List<string>)AppDomain.CurrentDomain.GetData(VetoingSimulator.HeardKey);
+                var load = model.UpdatesCollection.Last(u => u.UpdateReason == UpdateReasonDomain.DataLoad).UpdateNumber;
+                Assert.Equal(new[] { "PreLoad " + load, "PostLoad " + load }, heard);
+
+                heard.Clear();
+                Poll();
+                var poll = model.UpdatesCollection.Single(u => u.UpdateReason == UpdateReasonDomain.DriverPoll).UpdateNumber;
+                Assert.Equal(new[] { "PreUpdate " + poll, "PostUpdate " + poll }, heard);
+            });
+        }
+
+        [Fact]
+        public void ASimulatorRefusingAnUpdateLeavesTheDataAsTheyWere()
+        {
+            var system = TestSystem.Sample();
+            WithSimulator(system, model =>
+            {
+                var added = new XElement(system.Root.Element("Volumes").Element("Volume"));
+                added.Element("volumeHandle").Value = "22";
+                added.Element("volumeName").Value = "Scratch";
+                system.Root.Element("Volumes").Add(added);
+                TestSystem.Use(system);
+                AppDomain.CurrentDomain.SetData(VetoingSimulator.VetoUpdateKey, true);
+
+                Poll();
+
+                Assert.Equal(new[] { "Volume0", "Data" }, model.VolumeCollection.Select(v => v.Volume).ToArray());
+                Assert.DoesNotContain(model.UpdatesCollection, u => u.UpdateReason == UpdateReasonDomain.DriverPoll);
+            });
         }
     }
 
     /// <summary>
-    /// The simulator plug-in the model loads from this assembly: it vetoes every action and notes
-    /// the name of the last one it was told of in the application domain's data (the model may
-    /// load a second copy of this type, so its own statics are not shared).
+    /// The simulator plug-in the model loads from this assembly: it vetoes every action, and every
+    /// update while VetoUpdateKey is set, and notes what it hears in the application domain's data
+    /// (the model may load a second copy of this type, so its own statics are not shared).
     /// </summary>
     public class VetoingSimulator : IProvideSimulation
     {
         public const string PostActionKey = "PSI.Tests.VetoingSimulator.PostAction";
+        public const string VetoUpdateKey = "PSI.Tests.VetoingSimulator.VetoUpdate";
+        public const string HeardKey = "PSI.Tests.VetoingSimulator.Heard";
+
+        private static bool Hear(string hook, int updateId)
+        {
+            ((List<string>)AppDomain.CurrentDomain.GetData(HeardKey)).Add(hook + " " + updateId);
+            return AppDomain.CurrentDomain.GetData(VetoUpdateKey) == null;
+        }
 
         public bool Start(ITakeSnapshots dataCamera) { return true; }
 
@@ -329,12 +398,12 @@ namespace PSI.Tests
             AppDomain.CurrentDomain.SetData(PostActionKey, actionRequest["name"]);
         }
 
-        public bool PreLoad(DataSet dataset, int updateId) { return true; }
+        public bool PreLoad(DataSet dataset, int updateId) { return Hear("PreLoad", updateId); }
 
-        public void PostLoad(DataSet dataset, int updateId) { }
+        public void PostLoad(DataSet dataset, int updateId) { Hear("PostLoad", updateId); }
 
-        public bool PreUpdate(DataSet dataset, int updateId) { return true; }
+        public bool PreUpdate(DataSet dataset, int updateId) { return Hear("PreUpdate", updateId); }
 
-        public void PostUpdate(DataSet dataset, int updateId) { }
+        public void PostUpdate(DataSet dataset, int updateId) { Hear("PostUpdate", updateId); }
     }
 }

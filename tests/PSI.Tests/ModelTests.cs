@@ -98,6 +98,40 @@ namespace PSI.Tests
         }
 
         [Fact]
+        public void APollThatThrowsRaisesPsiOutOfBandError()
+        {
+            var system = TestSystem.Sample();
+            using (var model = TestSystem.Start(system))
+            {
+                var pollNumber = model.UpdatesCollection.Max(u => u.UpdateNumber) + 1;
+                var errors = new List<PsiOutOfBandErrorEventArgs>();
+                EventHandler<PsiOutOfBandErrorEventArgs> handler = (sender, e) => errors.Add(e);
+                PsiSystemDataModel.PsiOutOfBandError += handler;
+                try
+                {
+                    PsiSystemDataModel.PollingSuspended = false;
+                    var orphan = new XElement(system.Root.Element("EndDevices").Element("EndDevice"));
+                    orphan.Element("endDeviceHandle").Value = "39";
+                    orphan.Element("controllerHandle").Value = "99";
+                    system.Root.Element("EndDevices").Add(orphan);
+                    TestSystem.Use(system);
+
+                    PsiSystemDataModel.pollWorker_DoWork();
+                }
+                finally
+                {
+                    PsiSystemDataModel.PsiOutOfBandError -= handler;
+                    PsiSystemDataModel.PollingSuspended = true;
+                }
+
+                var error = Assert.Single(errors);
+                Assert.IsType<NullReferenceException>(error.Exception);
+                Assert.Equal("Exception in pollWorking_DoWork()", model.ErrorCollection.Single().Error);
+                Assert.Equal(pollNumber, error.UpdateNumber);
+            }
+        }
+
+        [Fact]
         public void PollingSuspendedOrOffLeavesTheDataAsItIs()
         {
             using (var model = TestSystem.Start())
