@@ -23,11 +23,12 @@ namespace PSI {
         {
             try
             {
-                // The opened key is never closed here.
-                RegistryKey openSubKey = Registry.LocalMachine.OpenSubKey(RootKeyName, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (openSubKey == null) return false;
+                using (RegistryKey openSubKey = Registry.LocalMachine.OpenSubKey(RootKeyName, RegistryKeyPermissionCheck.ReadWriteSubTree))
+                {
+                    if (openSubKey == null) return false;
 
-                openSubKey.SetValue(name, 1, RegistryValueKind.DWord);
+                    openSubKey.SetValue(name, 1, RegistryValueKind.DWord);
+                }
             }
             catch (Exception)
             {
@@ -41,12 +42,14 @@ namespace PSI {
         {
             try
             {
-                RegistryKey openSubKey = Registry.LocalMachine.OpenSubKey(RootKeyName, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (openSubKey == null) return false;
+                using (RegistryKey openSubKey = Registry.LocalMachine.OpenSubKey(RootKeyName, RegistryKeyPermissionCheck.ReadWriteSubTree))
+                {
+                    if (openSubKey == null) return false;
 
-                // DeleteValue throws if the value is absent, so clearing a flag that was never set
-                // returns false.
-                openSubKey.DeleteValue(name);
+                    // DeleteValue throws if the value is absent, so clearing a flag that was never
+                    // set returns false.
+                    openSubKey.DeleteValue(name);
+                }
             }
             catch (Exception)
             {

@@ -2649,7 +2649,7 @@ namespace PSI
                 // SystemFeaturesDomain; a name that does not match makes this method fail after
                 // all the tables have already been added and locked. Add a new controller feature
                 // to both enums, and add matching rows to both feature tables above.
-                if (Enum.Parse(typeof(SystemFeaturesDomain), s) == null)
+                if (!Enum.IsDefined(typeof(SystemFeaturesDomain), s))
                 {
                     throw new Exception(String.Format("\"{0}\" is missing from SystemFeaturesDomain", s));
                 }

@@ -76,8 +76,9 @@ namespace PSI
                 return false;
 
             _snapShotProvier = new DataCamera();
-            if (simulatorInstance.Start(_snapShotProvier))
-                _simulationProvider = simulatorInstance;
+            if (!simulatorInstance.Start(_snapShotProvier))
+                return false;
+            _simulationProvider = simulatorInstance;
             return true;
         }
 

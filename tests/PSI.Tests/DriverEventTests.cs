@@ -48,6 +48,13 @@ namespace PSI.Tests
             }
         }
 
+        /// <summary>Reads the flag through a key of its own, as another program would.</summary>
+        private static object Flag(string name)
+        {
+            using (var key = Registry.LocalMachine.OpenSubKey(OptaneRegistryFlags.RootKeyName))
+                return key.GetValue(name);
+        }
+
         [Fact]
         public void SignalledSmartEventSetsItsFlagAndRemoveClearsIt()
         {
@@ -56,10 +63,10 @@ namespace PSI.Tests
                 rootKey.DeleteValue("OptaneSmartEventTriggered", false);
                 using (var model = TestSystem.Start(SampleWithEvent(PsiDataOptaneEvent.PSI_DATA_OPTANE_EVENT_SMART_EVENT)))
                 {
-                    Assert.True(WaitFor(() => 1.Equals(rootKey.GetValue("OptaneSmartEventTriggered"))));
+                    Assert.True(WaitFor(() => 1.Equals(Flag("OptaneSmartEventTriggered"))));
 
                     Assert.True(OptaneRegistryFlags.RemoveOptaneEventFlag(PsiDataOptaneEvent.PSI_DATA_OPTANE_EVENT_SMART_EVENT));
-                    Assert.Null(rootKey.GetValue("OptaneSmartEventTriggered"));
+                    Assert.Null(Flag("OptaneSmartEventTriggered"));
                 }
             }
         }
