@@ -32,8 +32,6 @@ namespace PSI
                     NumberOfArrays = ctrlInfo.NumberOfArrays;
                     NumberOfDisks = ctrlInfo.NumberOfDisks;
                     UpdateNumber = updateId;
-                    // The returned row is null when the controller was newly added, so the list
-                    // can hold nulls for new controllers.
                     returnValue.Add(CreateOrUpdate(staticSystemDataSet));
                 }
 
@@ -171,7 +169,7 @@ namespace PSI
             newTypeSafeRow.SetField("NumberOfDisks", NumberOfDisks);
             newTypeSafeRow.SetField("UpdateNumber", UpdateNumber.Value);
 
-            // Returns the existing row, updated or not, or null when a new row was added.
+            // Returns the existing row, updated or not, or the row added.
             dataRow = Find(datasetToUpdate);
             if (dataRow != null)
             {
@@ -211,6 +209,7 @@ namespace PSI
                     }
                 }
                 datasetToUpdate.Tables[TableName].Rows.Add(newDbRow);
+                dataRow = newDbRow;
             }
 
             // cleanup staging objects

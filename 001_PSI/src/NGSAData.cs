@@ -89,8 +89,9 @@ namespace PSI
             }
             else
             {
-                // If the table has rows but none matches this Controller, the timestamp keeps its
-                // current value and no hang is reported.
+                // If the table has rows but none matches this Controller, the clock starts now too
+                // and no hang is reported.
+                LastInitialMigrationUpdateTimestamp = DateTime.Now.Ticks;
                 foreach (DataRow oldNgsaRow in oldNgsaDataRows)
                 {
                     NGSAData oldItem = new NGSAData(oldNgsaRow);
@@ -462,6 +463,7 @@ namespace PSI
                     }
                 }
                 datasetToUpdate.Tables[TableName].Rows.Add(tempRow);
+                result = tempRow;
             }
 
             tempTable.Clear();

@@ -147,10 +147,9 @@ namespace PSI
             if (result != null)
             {
                 var typedResult = new TypeSafeRow(result);
-                // PairID is never set on the candidate row, so this check compares against the
-                // column's default value in the clone.
-                if (typedResult.Field<int>("PairID").Equals(typedRow.Field<int>("PairID")) &&
-				    typedResult.Field<uint>("SlowDiskHandle").Equals(typedRow.Field<uint>("SlowDiskHandle")) &&
+                // PairID is numbered by the table and never set on the candidate row, so it is not
+                // compared.
+                if (typedResult.Field<uint>("SlowDiskHandle").Equals(typedRow.Field<uint>("SlowDiskHandle")) &&
 				    typedResult.Field<uint>("FastDiskHandle").Equals(typedRow.Field<uint>("FastDiskHandle")) &&
 				    typedResult.Field<string>("NgsaDiskPairStatus") == typedRow.Field<string>("NgsaDiskPairStatus"))
                 {
@@ -180,6 +179,7 @@ namespace PSI
                     }
                 }
                 datasetToUpdate.Tables[TableName].Rows.Add(tempRow);
+                result = tempRow;
             }
 
             tempTable.Clear();

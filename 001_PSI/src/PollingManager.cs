@@ -42,8 +42,15 @@ namespace PSI
             // Cancelling breaks the wait with OperationCanceledException, which Start catches.
             while (!cts.IsCancellationRequested)
             {
-                // An exception from the handler ends the loop and is not caught by Start.
-                handler();
+                // An exception from the handler must neither end the loop nor escape Start, an
+                // async void method; the handler records its own errors.
+                try
+                {
+                    handler();
+                }
+                catch (Exception)
+                {
+                }
                 Task.Delay(interval, CancellationToken.None).Wait(cancellationTokenSource.Token);
             }
         }

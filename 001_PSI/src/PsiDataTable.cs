@@ -136,11 +136,11 @@ namespace PSI
 
         protected override void OnRowDeleting(DataRowChangeEventArgs e)
         {
-            // The base handler is not called, so while unlocked no RowDeleting event is raised.
             if (IsLocked)
             {
                 throw new DataLockException(LockedBy(), "Rows cannot be deleted when table is locked.");
             }
+            base.OnRowDeleting(e);
         }
     }
 }

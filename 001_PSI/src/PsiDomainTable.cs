@@ -98,11 +98,11 @@ namespace PSI
 
         protected override void OnRowDeleting(DataRowChangeEventArgs e)
         {
-            // The base handler is not called, so while unlocked no RowDeleting event is raised.
             if (IsLocked)
             {
                 throw new DataLockException(LockedBy(), "Rows cannot be deleted after domain table is locked.");
             }
+            base.OnRowDeleting(e);
         }
 
         private static class NextNumber

@@ -82,22 +82,26 @@ namespace PSI
 
 
             // The controller row is written here, before the RAID limits are known, only when it
-            // does not exist yet. In the RAID branch below it is written again with the limits
-            // filled in. In the no-RAID branch it is not written again, so an existing row is
-            // neither refreshed nor taken out of rowsToDelete there.
+            // does not exist yet. Each branch below writes it again, with the limits filled in or
+            // cleared, and takes it out of rowsToDelete.
             if (controllerData.Find(_staticSystemDataSet) == null)
             {
                 controllerData.CreateOrUpdate(_staticSystemDataSet);
             }
 
-            // No RAID info handle means no RAID limits: they are cleared and only the RaidSupport
-            // feature row is written. The granular RAID features, RAID levels, strip sizes,
-            // write-hole modes and migrations are skipped entirely.
+            // No RAID info handle means no RAID limits: they are cleared on the controller row and
+            // only the RaidSupport feature row is written. The granular RAID features, RAID
+            // levels, strip sizes, write-hole modes and migrations are skipped entirely.
             if (controllerInfo.raidInfoHandle == PsiData.InvalidHandle.Value)
             {
                 controllerData.MaxDisksPerArray = null;
                 controllerData.MaxVolumesPerArray = null;
                 controllerData.MaxVolumesPerHBA = null;
+                row = controllerData.CreateOrUpdate(_staticSystemDataSet);
+                if (rowsToDelete.Contains(row))
+                {
+                    rowsToDelete.Remove(row);
+                }
 
                 controllerFeatureData.Feature = ControllerFeaturesDomain.RaidSupport;
                 controllerFeatureData.IsSupported = controllerInfo.supportsRaid;
@@ -601,10 +605,11 @@ namespace PSI
             versionData.ID = controllerInfo.controllerName;
             versionData.Component = ComponentDomain.Controller;
             // For the Controller component, only the hardware revision goes in as the minor
-            // version. PatchVersion and BuildVersion are not cleared, so they keep whatever the
-            // previous component row set.
+            // version.
             versionData.MajorVersion = null;
             versionData.MinorVersion = controllerInfo.hardwareVer.hardwareRevisionId;
+            versionData.PatchVersion = null;
+            versionData.BuildVersion = null;
             versionData.VersionString = null;
             versionData.UpdateNumber = updateId;
             row = versionData.CreateOrUpdate(_staticSystemDataSet);

@@ -310,10 +310,6 @@ namespace PSI
                 locker.EnterWriteLock();
                 list.RemoveAt(index);
             }
-            catch (Exception)
-            {
-                return;
-            }
             finally
             {
                 locker.ExitWriteLock();

@@ -24,9 +24,7 @@ namespace PSI
         /// <returns>List of DataRows.</returns>
         public IEnumerable<DataRow> CreateUpdateSignatureFeatures(managed_ControllerInfo controllerInfo, DataSet staticSystemDataSet)
         {
-            // One entry is added per enum member, in enum order, whether or not a row was created;
-            // entries for newly added rows are null, because CreateOrUpdate returns null in that
-            // case.
+            // One entry, the added or existing row, is added per enum member, in enum order.
             List<DataRow> rowsReturn = new List<DataRow>();
 
             // Every value of SignatureFeaturesDomain gets a row. A member added to the enum
@@ -221,7 +219,7 @@ namespace PSI
         /// Update in the given dataset. Creates the row if it does not exist.
         /// </summary>
         /// <param name="datasetToUpdate">Dataset to update.</param>
-        /// <returns>Row found in the dataset, null if a new row was added.</returns>
+        /// <returns>Row found in the dataset, or the row added.</returns>
         public DataRow CreateOrUpdate(DataSet datasetToUpdate)
         {
             DataRow rowReturn = null;
@@ -288,14 +286,15 @@ namespace PSI
                 // Adding the row can throw ConstraintException if another row already holds the
                 // same key.
                 datasetToUpdate.Tables[TableName].Rows.Add(addedRow);
+                rowReturn = addedRow;
             }
           
             tempTable.Clear();
             tempTable.Dispose();
             tempTable = null;
             newRow = null;
-            // The result is null when a row was added and the existing row when one was found,
-            // whether or not it changed.
+            // The result is the row added, or the existing row when one was found, whether or not
+            // it changed.
             return rowReturn;
         }
         #endregion

@@ -64,9 +64,9 @@ namespace PSI
             // Feature is stored as the enum's name, not its number. Enum.Parse throws if the cell
             // holds null or a name that StorageFilterDomain does not define.
             this.Feature = (StorageFilterDomain)Enum.Parse(typeof(StorageFilterDomain), row["Feature"] as string);
-            // This cast throws if IsPresent holds DBNull. UpdateNumber is not read here, so it
-            // stays null on an object built from a row.
+            // This cast throws if IsPresent holds DBNull.
             this.IsPresent = (bool)row["IsPresent"];
+            this.UpdateNumber = row.IsNull("UpdateNumber") ? (int?)null : (int?)row["UpdateNumber"];
         }
     
         /// <summary>
@@ -109,7 +109,7 @@ namespace PSI
             candidateRow["Feature"] = Enum.GetName(typeof(StorageFilterDomain), this.Feature);
             candidateRow["IsPresent"] = this.IsPresent;
             // UpdateNumber.Value throws when UpdateNumber is null, so it must be set before this
-            // call, including on objects built from a row.
+            // call; an object built from a row has the row's.
             candidateRow["UpdateNumber"] = this.UpdateNumber.Value;
 
             // Find the row

@@ -385,6 +385,7 @@ namespace PSI {
                 // The row is added only after all values are copied, so the table's constraints
                 // check a fully populated row.
                 datasetToUpdate.Tables[TableName].Rows.Add(newItemRow);
+                row = newItemRow;
             }
             // The cloned table was only a scratch area for type conversion and is discarded once
             // its values have been copied.
@@ -392,9 +393,8 @@ namespace PSI {
             boundTable.Dispose();
             boundTable = null;
             tempRow = null;
-            // Returns the existing row when one matched the key, whether or not it changed; when a
-            // new row was added, this is still null, so callers of UpdateDataTable receive null
-            // entries for newly inserted controllers.
+            // Returns the existing row when one matched the key, whether or not it changed, else the
+            // row just added.
             return row;
         }
 

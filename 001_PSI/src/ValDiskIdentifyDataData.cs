@@ -28,8 +28,8 @@ namespace PSI
         /// <returns>List of DataRows.</returns>
         public IEnumerable<DataRow> UpdateDataTable(int updateId, DataSet staticSystemDataSet, Dictionary<int, object> systemState)
         {
-            // The returned list holds one entry per disk found in the system state and is empty
-            // when there are none. Newly added rows show up as null entries.
+            // The returned list holds one entry, the added or existing row, per disk found in the
+            // system state and is empty when there are none.
             List<DataRow> rowsReturn = new List<DataRow>();
 
             //
@@ -331,7 +331,7 @@ namespace PSI
         /// Update in the given dataset. Creates the row if it does not exist.
         /// </summary>
         /// <param name="datasetToUpdate">Dataset to update.</param>
-        /// <returns>Row found in the dataset, null if a new row was added.</returns>
+        /// <returns>Row found in the dataset, or the row added.</returns>
         public DataRow CreateOrUpdate(DataSet datasetToUpdate)
         {
             DataRow rowReturn = null;
@@ -451,13 +451,13 @@ namespace PSI
                 // Rows.Add throws ConstraintException if the key already exists; Find just
                 // returned null, so that happens only if the key is duplicated some other way.
                 datasetToUpdate.Tables[TableName].Rows.Add(addedRow);
+                rowReturn = addedRow;
             }
           
             tempTable.Clear();
             tempTable.Dispose();
             tempTable = null;
             newRow = null;
-            // Null here means a new row was added; otherwise the existing row is returned.
             return rowReturn;
         }
         #endregion

@@ -26,8 +26,8 @@ namespace PSI
         /// <returns>List of DataRows.</returns>
         public IEnumerable<DataRow> UpdateDataTable(int updateId, DataSet staticSystemDataSet, Dictionary<int,object> systemState)
         {
-            // One entry is returned per ZPODD device in the system state; added rows appear as
-            // null entries.
+            // One entry, the added or existing row, is returned per ZPODD device in the system
+            // state.
             List<DataRow> rowsReturn = new List<DataRow>();
 
             //
@@ -209,7 +209,7 @@ namespace PSI
         /// Update in the given dataset. Creates the row if it does not exist.
         /// </summary>
         /// <param name="datasetToUpdate">Dataset to update.</param>
-        /// <returns>Row found in the dataset, null if a new row was added.</returns>
+        /// <returns>Row found in the dataset, or the row added.</returns>
         public DataRow CreateOrUpdate(DataSet datasetToUpdate)
         {
             DataRow rowReturn = null;
@@ -282,13 +282,13 @@ namespace PSI
                 // The row is attached only after all writable columns are filled, so constraints
                 // are checked against complete values.
                 datasetToUpdate.Tables[TableName].Rows.Add(addedRow);
+                rowReturn = addedRow;
             }
           
             tempTable.Clear();
             tempTable.Dispose();
             tempTable = null;
             newRow = null;
-            // The result is null for a newly added device; otherwise it is the existing row.
             return rowReturn;
         }
         #endregion

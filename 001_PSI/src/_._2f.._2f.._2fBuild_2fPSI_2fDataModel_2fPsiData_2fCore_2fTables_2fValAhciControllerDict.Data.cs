@@ -51,8 +51,8 @@ namespace PSI
                 // count above 65535 wraps. For example, 65536 is stored as 0.
                 this.TotalDisksSupported = (ushort)(controllerInfo.totalSupportedDisks);
                 // The raid details are a separate item in systemState, reached through the handle
-                // stored on the controller.
-                PsiData.managed_RaidInfo raidInfo = PsiSystemDataModel.GetAs<PsiData.managed_RaidInfo>(controllerInfo.raidInfoHandle, systemState);
+                // stored on the controller; a controller without RAID has no limits, so they are 0.
+                PsiData.managed_RaidInfo raidInfo = controllerInfo.raidInfoHandle == PsiData.InvalidHandle.Value ? new PsiData.managed_RaidInfo() : PsiSystemDataModel.GetAs<PsiData.managed_RaidInfo>(controllerInfo.raidInfoHandle, systemState);
                 // The three raidInfo counts are narrowed to ushort the same way, so values above
                 // 65535 wrap instead of failing.
                 this.VolumesPerArray = (ushort)raidInfo.maxVolumesPerArray;

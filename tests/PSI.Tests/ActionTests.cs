@@ -224,6 +224,20 @@ namespace PSI.Tests
         }
 
         [Fact]
+        public void AnIrrtVolumeLeftAtTheDefaultSyncSettingSendsNone()
+        {
+            using (var model = TestSystem.Start())
+            {
+                var action = VolumeIrrtCreateAction.Create();
+                action.MasterDisk = Disk(model, 32);
+                action.PartnerDisk = Disk(model, 33);
+                action.NewVolume = NewVolume("Irrt", StripSizeDomain.SS64KB, 0);
+
+                Assert.DoesNotContain("syncSetting", action.ToDictionary().Keys);
+            }
+        }
+
+        [Fact]
         public void AnInvalidActionIsRefusedBeforeTheDriver()
         {
             using (var model = TestSystem.Start())
@@ -308,19 +322,6 @@ namespace PSI.Tests
             }
         }
 
-        private static void Poll()
-        {
-            PsiSystemDataModel.PollingSuspended = false;
-            try
-            {
-                PsiSystemDataModel.pollWorker_DoWork();
-            }
-            finally
-            {
-                PsiSystemDataModel.PollingSuspended = true;
-            }
-        }
-
         [Fact]
         public void TheSimulatorCanVetoAnAction()
         {
@@ -343,7 +344,7 @@ namespace PSI.Tests
                 Assert.Equal(new[] { "PreLoad " + load, "PostLoad " + load }, heard);
 
                 heard.Clear();
-                Poll();
+                TestSystem.Poll();
                 var poll = model.UpdatesCollection.Single(u => u.UpdateReason == UpdateReasonDomain.DriverPoll).UpdateNumber;
                 Assert.Equal(new[] { "PreUpdate " + poll, "PostUpdate " + poll }, heard);
             });
@@ -362,7 +363,7 @@ namespace PSI.Tests
                 TestSystem.Use(system);
                 AppDomain.CurrentDomain.SetData(VetoingSimulator.VetoUpdateKey, true);
 
-                Poll();
+                TestSystem.Poll();
 
                 Assert.Equal(new[] { "Volume0", "Data" }, model.VolumeCollection.Select(v => v.Volume).ToArray());
                 Assert.DoesNotContain(model.UpdatesCollection, u => u.UpdateReason == UpdateReasonDomain.DriverPoll);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using PsiData;
 using Xunit;
@@ -72,9 +73,10 @@ namespace PSI.Tests
                 var changes = new List<PsiSystemDataChangedEventArgs>();
                 EventHandler<PsiSystemDataChangedEventArgs> handler = (sender, e) => changes.Add(e);
                 PsiSystemDataModel.PsiSystemDataChanged += handler;
+                var deleting = new List<string>();
+                model.VolumeTable.RowDeleting += (sender, e) => deleting.Add((string)e.Row["Volume"]);
                 try
                 {
-                    PsiSystemDataModel.PollingSuspended = false;
                     var added = new XElement(Volume(system, "Data"));
                     added.Element("volumeHandle").Value = "22";
                     added.Element("volumeName").Value = "Scratch";
@@ -82,15 +84,15 @@ namespace PSI.Tests
                     Volume(system, "Volume0").Remove();
                     TestSystem.Use(system);
 
-                    PsiSystemDataModel.pollWorker_DoWork();
+                    TestSystem.Poll();
                 }
                 finally
                 {
                     PsiSystemDataModel.PsiSystemDataChanged -= handler;
-                    PsiSystemDataModel.PollingSuspended = true;
                 }
 
                 Assert.Equal(new[] { "Data", "Scratch" }, model.VolumeCollection.Select(v => v.Volume).ToArray());
+                Assert.Equal(new[] { "Volume0" }, deleting);
                 var change = changes.Last(e => e.UpdateReason == "DriverPoll");
                 Assert.Equal(model.UpdatesCollection.Max(u => u.UpdateNumber), change.UpdateNumber);
                 Assert.NotNull(model.UpdatesCollection.Single(u => u.UpdateNumber == change.UpdateNumber).UpdateEndTime);
@@ -109,25 +111,48 @@ namespace PSI.Tests
                 PsiSystemDataModel.PsiOutOfBandError += handler;
                 try
                 {
-                    PsiSystemDataModel.PollingSuspended = false;
                     var orphan = new XElement(system.Root.Element("EndDevices").Element("EndDevice"));
                     orphan.Element("endDeviceHandle").Value = "39";
                     orphan.Element("controllerHandle").Value = "99";
                     system.Root.Element("EndDevices").Add(orphan);
                     TestSystem.Use(system);
 
-                    PsiSystemDataModel.pollWorker_DoWork();
+                    TestSystem.Poll();
                 }
                 finally
                 {
                     PsiSystemDataModel.PsiOutOfBandError -= handler;
-                    PsiSystemDataModel.PollingSuspended = true;
                 }
 
                 var error = Assert.Single(errors);
                 Assert.IsType<NullReferenceException>(error.Exception);
                 Assert.Equal("Exception in pollWorking_DoWork()", model.ErrorCollection.Single().Error);
                 Assert.Equal(pollNumber, error.UpdateNumber);
+            }
+        }
+
+        [Fact]
+        public void APollOfAnUnchangedSystemKeepsEveryRowAsItWas()
+        {
+            var system = TestSystem.Sample();
+            system.Root.Element("Controllers").Element("Controller").Element("raidInfoHandle").Value = InvalidHandle.Value.ToString();
+            using (var model = TestSystem.Start(system))
+            {
+                var load = model.UpdatesCollection.Max(u => u.UpdateNumber);
+                var rows = model.DataSet.Tables.Cast<DataTable>().ToDictionary(t => t.TableName, t => t.Rows.Count);
+
+                TestSystem.Poll();
+
+                Assert.Empty(model.ErrorCollection);
+                Assert.Equal("Controller0", model.ControllerCollection.Single().Controller);
+                Assert.Null(model.ControllerCollection.Single().MaxDisksPerArray);
+                foreach (DataTable table in model.DataSet.Tables)
+                {
+                    if (table.TableName == "Updates")
+                        continue;
+                    Assert.True(rows[table.TableName] == table.Rows.Count, table.TableName);
+                    Assert.False(table.Columns.Contains("UpdateNumber") && table.Rows.Cast<DataRow>().Any(r => !r.IsNull("UpdateNumber") && (int)r["UpdateNumber"] > load), table.TableName);
+                }
             }
         }
 
@@ -210,6 +235,84 @@ namespace PSI.Tests
                 Assert.True(model.Unlock(tableLock));
                 Assert.False(model.VolumeTable.IsLocked);
             }
+
+            var domain = PsiDomainTable.Create("TestDomain", "Value", typeof(string));
+            domain.Rows.Add("A", null);
+            domain.Rows.Add("B", null);
+            var deleting = new List<object>();
+            domain.RowDeleting += (sender, e) => deleting.Add(e.Row["Value"]);
+            domain.Rows[0].Delete();
+            Assert.Equal(new object[] { "A" }, deleting);
+            domain.Lock();
+            Assert.Throws<DataLockException>(() => domain.Rows[0].Delete());
+        }
+
+        [Fact]
+        public void EveryTableUpdaterReturnsTheRowsItAdds()
+        {
+            using (var model = TestSystem.Start())
+            {
+                var data = model.DataSet.Clone();
+                data.EnforceConstraints = false;
+                Dictionary<int, object> state;
+                Assert.True(new PsiDataSource().GetSystemState(out state));
+
+                foreach (var type in typeof(IDataTableUpdater).Assembly.GetTypes().Where(t => t.IsClass && typeof(IDataTableUpdater).IsAssignableFrom(t)))
+                {
+                    var updater = (IDataTableUpdater)Activator.CreateInstance(type);
+                    var rows = updater.UpdateDataTable(1, data, state).ToList();
+                    Assert.True(rows.Count > 0 && rows.All(r => r != null && r.Table.TableName == updater.TableNameInstance), type.Name);
+                }
+                var ngsa = new NGSAData { UpdateNumber = 1 };
+                ngsa.SetID("Controller0");
+                Assert.NotNull(Assert.Single(ngsa.CreateUpdateNgsaData(state.Values.OfType<managed_NgsaInfo>().Single(), null, data)));
+                var controller = state.Values.OfType<managed_ControllerInfo>().Single();
+                Assert.DoesNotContain(null, new SignatureFeatureData { Controller = controller.controllerName, UpdateNumber = 1 }.CreateUpdateSignatureFeatures(controller, data));
+            }
+        }
+
+        [Fact]
+        public void AStorageFilterReadFromItsRowCanBeWrittenBack()
+        {
+            var data = new DataSet();
+            var table = data.Tables.Add(StorageFilterData.TableName);
+            table.Columns.Add("Feature", typeof(string));
+            table.Columns.Add("IsPresent", typeof(bool));
+            table.Columns.Add("UpdateNumber", typeof(int));
+            table.PrimaryKey = new[] { table.Columns["Feature"] };
+            table.Rows.Add(default(StorageFilterDomain).ToString(), true, 7);
+
+            new StorageFilterData(table.Rows[0]) { IsPresent = false }.CreateOrUpdate(data);
+
+            Assert.False((bool)table.Rows[0]["IsPresent"]);
+            Assert.Equal(7, table.Rows[0]["UpdateNumber"]);
+        }
+
+        [Fact]
+        public void PollingGoesOnAfterAPollThatThrowsAndStopsOnStop()
+        {
+            var polls = 0;
+            var manager = new PollingManager(() =>
+            {
+                if (Interlocked.Increment(ref polls) == 1)
+                    throw new InvalidOperationException();
+            }, TimeSpan.FromMilliseconds(10));
+            manager.Start();
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref polls) >= 2, 5000));
+            manager.Stop();
+            Thread.Sleep(100);
+            var stopped = Volatile.Read(ref polls);
+            Thread.Sleep(100);
+            Assert.Equal(stopped, Volatile.Read(ref polls));
+        }
+
+        [Fact]
+        public void RemoveAtOutsideAConcurrentListThrows()
+        {
+            var list = new ConcurrentList<int>(new[] { 1 });
+            Assert.Throws<ArgumentOutOfRangeException>(() => list.RemoveAt(1));
+            list.RemoveAt(0);
+            Assert.Equal(0, list.Count);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Xml.Linq;
 using PsiData;
 using Xunit;
@@ -38,6 +39,26 @@ namespace PSI.Tests
             PsiDataSource.Requests.Clear();
             PsiDirectAction.Requests.Clear();
             return PsiSystemDataModel.Start();
+        }
+
+        /// <summary>
+        /// Runs one poll, holding the model's poll lock meanwhile so that no background poll runs
+        /// while polling is let through.
+        /// </summary>
+        public static void Poll()
+        {
+            lock (typeof(PsiSystemDataModel).GetField("_pollworkerLock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+            {
+                PsiSystemDataModel.PollingSuspended = false;
+                try
+                {
+                    PsiSystemDataModel.pollWorker_DoWork();
+                }
+                finally
+                {
+                    PsiSystemDataModel.PollingSuspended = true;
+                }
+            }
         }
     }
 }
