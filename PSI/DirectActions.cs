@@ -53,8 +53,8 @@ namespace PSI
         {
             // As with the single-disk check, a PsiError from this call reaches the caller
             // unwrapped.
-            PsiData.managed_NGSA_DISK_PAIR_STATUS managedNgsaValidStatus = PsiDirectAction.CheckIfDiskPairNgsaValid(slowDiskHandle, fastDiskHandle);
-            return PsiSystemDataModel.ConvertTo<NgsaDiskPairStatusDomain>(managedNgsaValidStatus);
+            PsiData.managed_NGSA_DISK_PAIR_STATUS managedNgsaPairStatus = PsiDirectAction.CheckIfDiskPairNgsaValid(slowDiskHandle, fastDiskHandle);
+            return PsiSystemDataModel.ConvertTo<NgsaDiskPairStatusDomain>(managedNgsaPairStatus);
         }
 
         /// <summary>
@@ -368,12 +368,12 @@ namespace PSI
         {
             try
             {
-                managed_ScsiAddress scsiId_ScsiAddress = new managed_ScsiAddress();
+                managed_ScsiAddress scsiAddress = new managed_ScsiAddress();
                 // SetScsiId splits the ID back into host, bus, target and lun bytes. The byte
                 // overload then performs the query.
-                scsiId_ScsiAddress.SetScsiId(scsiId);
+                scsiAddress.SetScsiId(scsiId);
                 GetPmInterfaceValues(out interfacePm, out interfacePmTransitions,
-                    scsiId_ScsiAddress.host, scsiId_ScsiAddress.bus, scsiId_ScsiAddress.target, scsiId_ScsiAddress.lun);
+                    scsiAddress.host, scsiAddress.bus, scsiAddress.target, scsiAddress.lun);
             }
             catch (PsiError ex)
             {
@@ -386,20 +386,20 @@ namespace PSI
         {
             try
             {
-                managed_PhyInterfacePm pm_Info = new managed_PhyInterfacePm();
+                managed_PhyInterfacePm pmInfo = new managed_PhyInterfacePm();
 
                 //Intialize the object that needs to be passed.
-                pm_Info.scsiAddress = new managed_ScsiAddress();
-                pm_Info.scsiAddress.host = controllerId;
-                pm_Info.scsiAddress.bus = busId;
-                pm_Info.scsiAddress.target = targetId;
-                pm_Info.scsiAddress.lun = lunId;
+                pmInfo.scsiAddress = new managed_ScsiAddress();
+                pmInfo.scsiAddress.host = controllerId;
+                pmInfo.scsiAddress.bus = busId;
+                pmInfo.scsiAddress.target = targetId;
+                pmInfo.scsiAddress.lun = lunId;
 
-                // The results are read from pm_Info only after GetPmInterface returns. On a
+                // The results are read from pmInfo only after GetPmInterface returns. On a
                 // PsiError neither out value is used, since MwError is thrown.
-                PsiDirectAction.GetPmInterface(pm_Info);
-                interfacePm = pm_Info.interfacePm;
-                interfacePmTransitions = pm_Info.interfacePmTransitionsAllowed;
+                PsiDirectAction.GetPmInterface(pmInfo);
+                interfacePm = pmInfo.interfacePm;
+                interfacePmTransitions = pmInfo.interfacePmTransitionsAllowed;
             }
             catch (PsiError ex)
             {

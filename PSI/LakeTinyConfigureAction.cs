@@ -91,20 +91,20 @@ namespace PSI
                 throw error;
             }
 
-            Dictionary<string, object> rv = new Dictionary<string, object>();
+            Dictionary<string, object> dict = new Dictionary<string, object>();
             // The enum member's name (for example "ConfigureLakeTiny") is written, not its numeric
             // value.
-            rv.Add("name", Enum.GetName(Action.GetType(), Action));
+            dict.Add("name", Enum.GetName(Action.GetType(), Action));
 
             // Always true once validation has passed; the keys below are written only together.
             if (LakeTiny != null)
             {
-                rv.Add("lakeTinyEnabled", LakeTiny.IsEnabled);
-                rv.Add("lakeTinyAutoMode", LakeTiny.IsAutoMode);
-                rv.Add("lakeTinyGear", LakeTiny.Gear);
+                dict.Add("lakeTinyEnabled", LakeTiny.IsEnabled);
+                dict.Add("lakeTinyAutoMode", LakeTiny.IsAutoMode);
+                dict.Add("lakeTinyGear", LakeTiny.Gear);
             }
 
-            return rv;
+            return dict;
         }
         #endregion
     }

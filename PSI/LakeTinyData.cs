@@ -81,13 +81,13 @@ namespace PSI
             // The source row is kept before the fields are copied out of it.
             Row = row;
 
-            TypeSafeRow row3cc1ccfaf = new TypeSafeRow(row);
-            this.LakeTinyID = row3cc1ccfaf.Field<uint>("LakeTinyID");
-            this.IsSupported = row3cc1ccfaf.Field<bool>("IsSupported");
-            this.IsEnabled = row3cc1ccfaf.Field<bool>("IsEnabled");
-            this.IsAutoMode = row3cc1ccfaf.Field<bool>("IsAutoMode");
-            this.Gear = row3cc1ccfaf.Field<char>("Gear");
-            this.PowerScheme = row3cc1ccfaf.Field<string>("PowerScheme");
+            TypeSafeRow typedRow = new TypeSafeRow(row);
+            this.LakeTinyID = typedRow.Field<uint>("LakeTinyID");
+            this.IsSupported = typedRow.Field<bool>("IsSupported");
+            this.IsEnabled = typedRow.Field<bool>("IsEnabled");
+            this.IsAutoMode = typedRow.Field<bool>("IsAutoMode");
+            this.Gear = typedRow.Field<char>("Gear");
+            this.PowerScheme = typedRow.Field<string>("PowerScheme");
         }
 
         /// <summary>
@@ -158,9 +158,9 @@ namespace PSI
 
             // The lookup uses LakeTinyID alone, so the table's primary key must be that single
             // column or Rows.Find throws.
-            object[] rowf0b7838beb254e7fb16f7a73f518f9ed = new object[] { this.LakeTinyID };
+            object[] searchKey = new object[] { this.LakeTinyID };
 
-            return datasetToSearch.Tables[TableName].Rows.Find(rowf0b7838beb254e7fb16f7a73f518f9ed);
+            return datasetToSearch.Tables[TableName].Rows.Find(searchKey);
         }
 
         /// <summary>
@@ -200,31 +200,31 @@ namespace PSI
             DataTable tmp = datasetToUpdate.Tables[TableName].Clone();
             DataRow input = tmp.NewRow();
 
-            TypeSafeRow rowa275afabd9704b55bb23bcabec7f6891 = new TypeSafeRow(input);
+            TypeSafeRow typedRow = new TypeSafeRow(input);
 
-            rowa275afabd9704b55bb23bcabec7f6891.SetField<uint>("LakeTinyID", this.LakeTinyID);
-            rowa275afabd9704b55bb23bcabec7f6891.SetField<bool>("IsSupported", this.IsSupported);
-            rowa275afabd9704b55bb23bcabec7f6891.SetField<bool>("IsEnabled", this.IsEnabled);
-            rowa275afabd9704b55bb23bcabec7f6891.SetField<bool>("IsAutoMode", this.IsAutoMode);
-            rowa275afabd9704b55bb23bcabec7f6891.SetField<char>("Gear", this.Gear);
-            rowa275afabd9704b55bb23bcabec7f6891.SetField<string>("PowerScheme", this.PowerScheme);
+            typedRow.SetField<uint>("LakeTinyID", this.LakeTinyID);
+            typedRow.SetField<bool>("IsSupported", this.IsSupported);
+            typedRow.SetField<bool>("IsEnabled", this.IsEnabled);
+            typedRow.SetField<bool>("IsAutoMode", this.IsAutoMode);
+            typedRow.SetField<char>("Gear", this.Gear);
+            typedRow.SetField<string>("PowerScheme", this.PowerScheme);
 
             // Throws when UpdateNumber is null, so a caller must assign it first.
-            rowa275afabd9704b55bb23bcabec7f6891.SetField<Int32>("UpdateNumber", this.UpdateNumber.Value);
+            typedRow.SetField<Int32>("UpdateNumber", this.UpdateNumber.Value);
 
             result = Find(datasetToUpdate);
             if (result != null)
             {
                 // Only update if there is a difference
-                TypeSafeRow row550 = new TypeSafeRow(result);
+                TypeSafeRow typedResult = new TypeSafeRow(result);
                 // UpdateNumber is not part of this comparison, so a row whose data fields are all
                 // unchanged keeps its old update number.
-                if (row550.Field<uint>("LakeTinyID") == rowa275afabd9704b55bb23bcabec7f6891.Field<uint>("LakeTinyID") &&
-                row550.Field<bool>("IsSupported") == rowa275afabd9704b55bb23bcabec7f6891.Field<bool>("IsSupported") &&
-                row550.Field<bool>("IsEnabled") == rowa275afabd9704b55bb23bcabec7f6891.Field<bool>("IsEnabled") &&
-                row550.Field<bool>("IsAutoMode") == rowa275afabd9704b55bb23bcabec7f6891.Field<bool>("IsAutoMode") &&
-                row550.Field<char>("Gear") == rowa275afabd9704b55bb23bcabec7f6891.Field<char>("Gear") &&
-                row550.Field<string>("PowerScheme") == rowa275afabd9704b55bb23bcabec7f6891.Field<string>("PowerScheme"))
+                if (typedResult.Field<uint>("LakeTinyID") == typedRow.Field<uint>("LakeTinyID") &&
+                typedResult.Field<bool>("IsSupported") == typedRow.Field<bool>("IsSupported") &&
+                typedResult.Field<bool>("IsEnabled") == typedRow.Field<bool>("IsEnabled") &&
+                typedResult.Field<bool>("IsAutoMode") == typedRow.Field<bool>("IsAutoMode") &&
+                typedResult.Field<char>("Gear") == typedRow.Field<char>("Gear") &&
+                typedResult.Field<string>("PowerScheme") == typedRow.Field<string>("PowerScheme"))
                 { }
                 else
                 {

@@ -13,7 +13,7 @@ namespace PSI {
         public static readonly string RootKeyName = PsiDataSource.GetRegistryRootKeyAddress();
         public const string RollbackKeyName = "ConcatenateRollbackError";
         public const string BadBlockError = "OptaneBadBlockError";
-        private const string SmartKeyname = "OptaneSmartEventTriggered";
+        private const string SmartKeyName = "OptaneSmartEventTriggered";
 
         /// <summary>
         /// Returns false when the root key is missing or any registry error occurs, such as lacking
@@ -74,7 +74,7 @@ namespace PSI {
             }
             if (eventStatus.optaneEvents.Any(x => x == PsiDataOptaneEvent.PSI_DATA_OPTANE_EVENT_SMART_EVENT))
             {
-                return SetRegKey(SmartKeyname);
+                return SetRegKey(SmartKeyName);
             }
 
             if (eventStatus.optaneEvents.Any(x => x == PsiDataOptaneEvent.PSI_DATA_OPTANE_EVENT_BAD_BLOCK_EVENT))
@@ -95,7 +95,7 @@ namespace PSI {
 
             if (optaneEvent == PsiDataOptaneEvent.PSI_DATA_OPTANE_EVENT_SMART_EVENT)
             {
-                return RemoveRegKey(SmartKeyname);
+                return RemoveRegKey(SmartKeyName);
             }
 
             if (optaneEvent == PsiDataOptaneEvent.PSI_DATA_OPTANE_EVENT_BAD_BLOCK_EVENT)

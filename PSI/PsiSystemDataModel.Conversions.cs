@@ -95,7 +95,7 @@ namespace PSI
             string name = Enum.GetName(from.GetType(), from);
             // Switching on the numeric value lets any enum be passed in. It only makes sense if
             // the number comes from the driver enum that matches T.
-            long num = Convert.ToInt64(from);
+            long numericValue = Convert.ToInt64(from);
             string exMessage = $@"Cannot convert ""{name}"" ({from:D}) to type {typeof(T).Name}.";
 
             // The case is picked by the type's simple name. Two domain types with the same name in
@@ -104,7 +104,7 @@ namespace PSI
             {
                 case nameof(ArrayStateDomain):
 
-                    switch ((PsiData.managed_ArrayState)num)
+                    switch ((PsiData.managed_ArrayState)numericValue)
                     {
                         case PsiData.managed_ArrayState.MANAGED_ARRAY_STATE_REPLACING:
                             return (T)Enum.ToObject(typeof(T), ArrayStateDomain.Replacing);
@@ -118,7 +118,7 @@ namespace PSI
 
                 case nameof(ControllerDomain):
 
-                    switch ((PsiData.managed_ControllerType)num)
+                    switch ((PsiData.managed_ControllerType)numericValue)
                     {
                         case PsiData.managed_ControllerType.MANAGED_CONTROLLERTYPE_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), ControllerDomain.Unknown);
@@ -133,7 +133,7 @@ namespace PSI
                     }
 
                 case nameof(DiskTypeDomain):
-                    switch ((PsiData.managed_DiskType)num)
+                    switch ((PsiData.managed_DiskType)numericValue)
                     {
                         case PsiData.managed_DiskType.DISKTYPE_SATA:
                             return (T)Enum.ToObject(typeof(T), DiskTypeDomain.SATA);
@@ -149,7 +149,7 @@ namespace PSI
 
                 case nameof(DeviceTypeDomain):
 
-                    switch ((PsiData.managed_DeviceType)num)
+                    switch ((PsiData.managed_DeviceType)numericValue)
                     {
                         case PsiData.managed_DeviceType.MANAGED_DEVICETYPE_CONTROLLER:
                             return (T)Enum.ToObject(typeof(T), DeviceTypeDomain.Controller);
@@ -163,7 +163,7 @@ namespace PSI
 
                 case nameof(DiskStateDomain):
 
-                    switch ((PsiData.managed_DiskState)num)
+                    switch ((PsiData.managed_DiskState)numericValue)
                     {
                         case PsiData.managed_DiskState.MANAGED_DISK_STATE_CONFIG_IS_UPREV:
                             return (T)Enum.ToObject(typeof(T), DiskStateDomain.ConfigIsUprev);
@@ -193,7 +193,7 @@ namespace PSI
 
                 case nameof(DiskUsageDomain):
 
-                    switch ((PsiData.managed_DiskUsage)num)
+                    switch ((PsiData.managed_DiskUsage)numericValue)
                     {
                         case PsiData.managed_DiskUsage.MANAGED_DISKUSAGE_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), DiskUsageDomain.Unknown);
@@ -219,7 +219,7 @@ namespace PSI
 
                 case nameof(EndDeviceTypeDomain):
 
-                    switch ((PsiData.managed_EndDeviceType)num)
+                    switch ((PsiData.managed_EndDeviceType)numericValue)
                     {
                         case PsiData.managed_EndDeviceType.MANAGED_ENDDEVICETYPE_DISK:
                             return (T)Enum.ToObject(typeof(T), EndDeviceTypeDomain.Disk);
@@ -235,7 +235,7 @@ namespace PSI
 
                 case nameof(ExpanderTypeDomain):
 
-                    switch ((PsiData.managed_ExpanderType)num)
+                    switch ((PsiData.managed_ExpanderType)numericValue)
                     {
                         case PsiData.managed_ExpanderType.MANAGED_EXPANDERTYPE_EDGE:
                             return (T)Enum.ToObject(typeof(T), ExpanderTypeDomain.EdgeExpander);
@@ -249,7 +249,7 @@ namespace PSI
 
                 case nameof(IrrtSyncDomain):
 
-                    switch ((PsiData.managed_IrrtSyncSetting)num)
+                    switch ((PsiData.managed_IrrtSyncSetting)numericValue)
                     {
                         case PsiData.managed_IrrtSyncSetting.MANAGED_IRRTSYNC_AUTOMATIC:
                             return (T)Enum.ToObject(typeof(T), IrrtSyncDomain.Automatic);
@@ -262,7 +262,7 @@ namespace PSI
                     }
 
                 case nameof(RaidSizeAlgorithmDomain):
-                    switch ((PsiData.managed_RaidSizeAlgorithm)num)
+                    switch ((PsiData.managed_RaidSizeAlgorithm)numericValue)
                     {
                         case PsiData.managed_RaidSizeAlgorithm.MANAGED_RAID_SIZE_ALGORITHM_RAID0:
                             return (T)Enum.ToObject(typeof(T), RaidSizeAlgorithmDomain.Rsa0);
@@ -278,7 +278,7 @@ namespace PSI
 
                 case nameof(PhyProtocolDomain):
 
-                    switch ((PsiData.managed_PhyProtocol)num)
+                    switch ((PsiData.managed_PhyProtocol)numericValue)
                     {
                         case PsiData.managed_PhyProtocol.MANAGED_PHYPROTOCOL_SATA:
                             return (T)Enum.ToObject(typeof(T), PhyProtocolDomain.SATA);
@@ -297,7 +297,7 @@ namespace PSI
                     }
 
                 case nameof(PhySpeedDomain):
-                    switch ((PsiData.managed_PhySpeed)num)
+                    switch ((PsiData.managed_PhySpeed)numericValue)
                     {
                         case PsiData.managed_PhySpeed.MANAGED_PHYSPEED_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), PhySpeedDomain.Unknown);
@@ -323,7 +323,7 @@ namespace PSI
 
                 case nameof(PartitionTypeDomain):
 
-                    switch ((PsiData.managed_PartitionTableType)num)
+                    switch ((PsiData.managed_PartitionTableType)numericValue)
                     {
                         case PsiData.managed_PartitionTableType.MANAGED_PARTITIONTABLETYPE_GPT:
                             return (T)Enum.ToObject(typeof(T), PartitionTypeDomain.GPT);
@@ -336,7 +336,7 @@ namespace PSI
                     }
 
                 case nameof(RaidLevelDomain):
-                    switch ((PsiData.managed_RaidLevel)num)
+                    switch ((PsiData.managed_RaidLevel)numericValue)
                     {
                         case PsiData.managed_RaidLevel.MANAGED_RAID0:
                             return (T)Enum.ToObject(typeof(T), RaidLevelDomain.RAID0);
@@ -365,7 +365,7 @@ namespace PSI
 
                 case nameof(StripSizeDomain):
 
-                    switch ((PsiData.managed_StripSize)num)
+                    switch ((PsiData.managed_StripSize)numericValue)
                     {
                         case PsiData.managed_StripSize.MANAGED_STRIPSIZE_128K:
                             return (T)Enum.ToObject(typeof(T), StripSizeDomain.SS128KB);
@@ -408,7 +408,7 @@ namespace PSI
 
                 case nameof(VolumeCachePolicyDomain):
 
-                    switch ((PsiData.managed_VolumeCachePolicy)num)
+                    switch ((PsiData.managed_VolumeCachePolicy)numericValue)
                     {
                         case PsiData.managed_VolumeCachePolicy.MANAGED_VOLUMECACHEPOLICY_DISABLED:
                             return (T)Enum.ToObject(typeof(T), VolumeCachePolicyDomain.Disabled);
@@ -424,7 +424,7 @@ namespace PSI
 
                 case nameof(VolumeStateDomain):
 
-                    switch ((PsiData.managed_VolumeState)num)
+                    switch ((PsiData.managed_VolumeState)numericValue)
                     {
                         case PsiData.managed_VolumeState.MANAGED_VOLUME_STATE_BROKEN_CLONE:
                             return (T)Enum.ToObject(typeof(T), VolumeStateDomain.BrokenClone);
@@ -518,7 +518,7 @@ namespace PSI
 
                 case nameof(LockSecuritySettingsDomain):
 
-                    switch ((PsiData.managed_DiskSecuritySetting)num)
+                    switch ((PsiData.managed_DiskSecuritySetting)numericValue)
                     {
                         case PsiData.managed_DiskSecuritySetting.managed_DISKSECURITYSETTING_HIGH:
                             return (T)Enum.ToObject(typeof(T), LockSecuritySettingsDomain.High);
@@ -534,7 +534,7 @@ namespace PSI
 
                 case nameof(RaidWriteHoleDomain):
 
-                    switch ((PsiData.managed_RaidWriteHole)num)
+                    switch ((PsiData.managed_RaidWriteHole)numericValue)
                     {
                         case PsiData.managed_RaidWriteHole.MANAGED_WRITE_HOLE_OFF:
                             return (T)Enum.ToObject(typeof(T), RaidWriteHoleDomain.Off);
@@ -550,7 +550,7 @@ namespace PSI
 
                 case nameof(HardwareSkuVrocModeDomain):
 
-                    switch ((PsiData.managed_SkuMode)num)
+                    switch ((PsiData.managed_SkuMode)numericValue)
                     {
                         case PsiData.managed_SkuMode.MANAGED_SKU_MODE_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), HardwareSkuVrocModeDomain.Unknown);
@@ -568,7 +568,7 @@ namespace PSI
 
                 case nameof(PrebootTypeDomain):
 
-                    switch ((PsiData.managed_PrebootType)num)
+                    switch ((PsiData.managed_PrebootType)numericValue)
                     {
                         case PsiData.managed_PrebootType.managed_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), PrebootTypeDomain.Unknown);
@@ -582,7 +582,7 @@ namespace PSI
 
                 case nameof(TrialStateDomain):
 
-                    switch ((PsiData.managed_TrialState)num)
+                    switch ((PsiData.managed_TrialState)numericValue)
                     {
                         case PsiData.managed_TrialState.managed_TRIAL_STATE_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), TrialStateDomain.Unknown);
@@ -598,7 +598,7 @@ namespace PSI
 
                 case nameof(NgsaDiskValidStatusDomain):
 
-                    switch ((PsiData.managed_NGSA_DISK_VALID_STATUS)num)
+                    switch ((PsiData.managed_NGSA_DISK_VALID_STATUS)numericValue)
                     {
                         case PsiData.managed_NGSA_DISK_VALID_STATUS.NGSA_DISK_VALID_STATUS_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), NgsaDiskValidStatusDomain.Unknown);
@@ -612,7 +612,7 @@ namespace PSI
 
                 case nameof(NgsaDiskPairStatusDomain):
 
-                    switch ((PsiData.managed_NGSA_DISK_PAIR_STATUS)num)
+                    switch ((PsiData.managed_NGSA_DISK_PAIR_STATUS)numericValue)
                     {
                         case PsiData.managed_NGSA_DISK_PAIR_STATUS.NGSA_DISK_PAIR_STATUS_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), NgsaDiskPairStatusDomain.Unknown);
@@ -626,7 +626,7 @@ namespace PSI
 
                 case nameof(NgsaInitialDataLocationDomain):
 
-                    switch ((PsiData.managed_NGSA_INITIAL_DATA_LOCATION)num)
+                    switch ((PsiData.managed_NGSA_INITIAL_DATA_LOCATION)numericValue)
                     {
                         case PsiData.managed_NGSA_INITIAL_DATA_LOCATION.NGSA_INITIAL_DATA_LOCATION_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), NgsaInitialDataLocationDomain.Unknown);
@@ -640,7 +640,7 @@ namespace PSI
 
                 case nameof(NgsaSeparationModeDomain):
 
-                    switch ((PsiData.managed_NGSA_SEPARATION_MODE)num)
+                    switch ((PsiData.managed_NGSA_SEPARATION_MODE)numericValue)
                     {
                         case PsiData.managed_NGSA_SEPARATION_MODE.NGSA_SEPARATION_MODE_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), NgsaSeparationModeDomain.Unknown);
@@ -654,7 +654,7 @@ namespace PSI
 
                 case nameof(NgsaMigrationTypeDomain):
 
-                    switch ((PsiData.managed_NGSA_MIGRATION_TYPE)num)
+                    switch ((PsiData.managed_NGSA_MIGRATION_TYPE)numericValue)
                     {
                         case PsiData.managed_NGSA_MIGRATION_TYPE.NGSA_MIGRATION_TYPE_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), NgsaMigrationTypeDomain.Unknown);
@@ -670,7 +670,7 @@ namespace PSI
 
                 case nameof(NgsaVolumeConcatStateDomain):
 
-                    switch ((PsiData.managed_NGSA_VOLUME_CONCAT_STATE)num)
+                    switch ((PsiData.managed_NGSA_VOLUME_CONCAT_STATE)numericValue)
                     {
                         case PsiData.managed_NGSA_VOLUME_CONCAT_STATE.NGSA_VOLUME_CONCAT_STATE_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), NgsaVolumeConcatStateDomain.Unknown);
@@ -684,7 +684,7 @@ namespace PSI
 
                 case nameof(NgsaOperationStatusDomain):
 
-                    switch ((PsiData.managed_NGSA_OPERATION_STATUS)num)
+                    switch ((PsiData.managed_NGSA_OPERATION_STATUS)numericValue)
                     {
                         case PsiData.managed_NGSA_OPERATION_STATUS.NGSA_OPERATION_STATUS_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), NgsaOperationStatusDomain.Unknown);
@@ -700,7 +700,7 @@ namespace PSI
 
                 case nameof(NgsaPinningStatusDomain):
 
-                    switch ((PsiData.managed_NGSA_PINNING_STATUS)num)
+                    switch ((PsiData.managed_NGSA_PINNING_STATUS)numericValue)
                     {
                         case PsiData.managed_NGSA_PINNING_STATUS.NGSA_PINNING_STATUS_UNKNOWN:
                             return (T)Enum.ToObject(typeof(T), NgsaPinningStatusDomain.Unknown);
@@ -732,15 +732,15 @@ namespace PSI
             // Find searches by the table's primary key. Here the key value is the RaidLevelDomain
             // value, so the base row for a level must have that level as its key. Without that row
             // the method throws and no new type is made.
-            System.Data.DataRow dRow = _staticSystemDataSet.Tables["RaidType"].Rows.Find(levelEnum);
-            if (dRow == null)
+            System.Data.DataRow baseRow = _staticSystemDataSet.Tables["RaidType"].Rows.Find(levelEnum);
+            if (baseRow == null)
             {
                 throw new Exception(string.Format("Unable to find base RaidType for raid level {0}", levelInfo.raidLevel));
             }
 
             // The new row starts as a copy of the base row's values. Only the fields set below are
             // changed from it.
-            RaidTypeData newRaidType = new RaidTypeData(dRow);
+            RaidTypeData newRaidType = new RaidTypeData(baseRow);
             // Tries suffixes 000 through 009 and stops at the first name not already a key in
             // RaidType. If all ten are taken, the loop ends with suffix 009, which is already
             // present, and CreateOrUpdate then gets a name that already exists.
@@ -827,7 +827,7 @@ namespace PSI
                     CancelUpdate(updateId);
                     // The error is recorded after the cancel, tagged with reason Unknown and code
                     // 0.
-                    RecordExceptonInDataSet(0, updateId, "Driver returned null system state", String.Empty, false, UpdateReasonDomain.Unknown, new System.Exception("Driver returned null system state in LoadDriverData()"));
+                    RecordExceptionInDataSet(0, updateId, "Driver returned null system state", String.Empty, false, UpdateReasonDomain.Unknown, new System.Exception("Driver returned null system state in LoadDriverData()"));
                     return false;
                 }
             }
@@ -898,13 +898,13 @@ namespace PSI
 
             string searchString = sb.ToString();
 
-            System.Data.DataRow[] dRow = _staticSystemDataSet.Tables["RaidType"].Select(searchString);
+            System.Data.DataRow[] matchingRows = _staticSystemDataSet.Tables["RaidType"].Select(searchString);
             // Select gives no order, so when several rows match, which one is taken is not fixed.
-            for (int i = 0; i < dRow.Length; i++)
+            for (int i = 0; i < matchingRows.Length; i++)
             {
                 // Reads the first column of the primary key, so the key is assumed to be a single
                 // string column.
-                raidType = (string)dRow[i][_staticSystemDataSet.Tables["RaidType"].PrimaryKey[0]];
+                raidType = (string)matchingRows[i][_staticSystemDataSet.Tables["RaidType"].PrimaryKey[0]];
                 break;
             }
 
@@ -919,10 +919,10 @@ namespace PSI
         // Little helper function that cleans up the ugly cast from Dictionary<int, object> to a known type
         internal static T GetAs<T>(uint handle, Dictionary<int, object> systemState) where T : class
         {
-            int handleCasted = Convert.ToInt32(handle);
+            int key = Convert.ToInt32(handle);
 
-            return systemState.ContainsKey(handleCasted)
-                ? systemState[handleCasted] as T
+            return systemState.ContainsKey(key)
+                ? systemState[key] as T
                 : null;
         }
     }

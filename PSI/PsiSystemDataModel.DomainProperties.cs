@@ -756,13 +756,13 @@ namespace PSI {
 
             // A value with no member name of its own, such as an integer cast into the enum,
             // yields no name here. Feature values are expected to be named members.
-            string str = Enum.GetName(feature.GetType(), feature);
+            string featureName = Enum.GetName(feature.GetType(), feature);
             // IsDefined with a string is case-sensitive and matches whole member names only. This
             // check keeps the Parse call below from throwing for features that controllers do not
             // have.
-            if(Enum.IsDefined(typeof(ControllerFeaturesDomain), str)) {
+            if(Enum.IsDefined(typeof(ControllerFeaturesDomain), featureName)) {
                 // This cannot fail once IsDefined has passed, because both use the same name.
-                answer = (ControllerFeaturesDomain)Enum.Parse(typeof(ControllerFeaturesDomain), str);
+                answer = (ControllerFeaturesDomain)Enum.Parse(typeof(ControllerFeaturesDomain), featureName);
             }
             return answer;
         }

@@ -25,7 +25,7 @@ namespace PSI
         private static PsiDataSet _staticSystemDataSet;
         private static PsiDataSource _staticDataSource;
         private static IProvideSimulation _simulationProvider;
-        private static ITakeSnapshots _snapShotProvier;
+        private static ITakeSnapshots _snapshotProvider;
         private static PollingManager _pollingManager;
         private static PollWorker _pollWorker;
         private static PsiPollingRate _pollingSpeed = PsiPollingRate.Default;
@@ -286,7 +286,7 @@ namespace PSI
             catch (Exception exception)
             {
                 CancelUpdate(updateNumber);
-                RecordExceptonInDataSet(0, updateNumber, "Exception in LoadDriverData()", exception.Message, false, reason, exception);
+                RecordExceptionInDataSet(0, updateNumber, "Exception in LoadDriverData()", exception.Message, false, reason, exception);
                 InvokePsiOutOfBandErrorEvent(new object(), updateNumber, exception, DateTime.Now);
             }
 

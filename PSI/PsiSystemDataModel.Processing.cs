@@ -134,7 +134,7 @@ namespace PSI
                     CancelUpdate(updateId);
                     // Error code 0 and a busy flag of false mark this as a consistency failure
                     // found here, not an error the driver reported.
-                    RecordExceptonInDataSet(
+                    RecordExceptionInDataSet(
                                             0,
                                             updateId,
                                             "Invalid System State",
@@ -209,9 +209,9 @@ namespace PSI
                 // after this loop.
                 bool supportsIrrt = false;
 
-                foreach (var raidLevel in raidInfo.raidLevelInfo.Values)
+                foreach (var levelInfo in raidInfo.raidLevelInfo.Values)
                 {
-                    if (raidLevel.raidLevel == managed_RaidLevel.MANAGED_IRRT)
+                    if (levelInfo.raidLevel == managed_RaidLevel.MANAGED_IRRT)
                     {
                         supportsIrrt = true;
                     }
@@ -220,12 +220,11 @@ namespace PSI
                     // The RAID type key is looked up again for each level in the loop below. Both
                     // loops have to resolve the same level to the same key, or the strip-size and
                     // migration rows will not line up with the level rows.
-                    var raidtype = FindOrCreateRaidType(raidLevel, updateId);
-                    raidLevelData.RaidType = raidtype;
+                    raidLevelData.RaidType = FindOrCreateRaidType(levelInfo, updateId);
                     raidLevelData.ControllerID = controllerAttributeData.ControllerID;
                     raidLevelData.ControllerType = controllerAttributeData.ControllerType;
-                    raidLevelData.DefaultStripSize = ConvertTo<PSI.StripSizeDomain>(raidLevel.defaultStripSize);
-                    raidLevelData.DefaultIntelSsdStripSize = ConvertTo<PSI.StripSizeDomain>(raidLevel.intelSsdDefStripSize);
+                    raidLevelData.DefaultStripSize = ConvertTo<PSI.StripSizeDomain>(levelInfo.defaultStripSize);
+                    raidLevelData.DefaultIntelSsdStripSize = ConvertTo<PSI.StripSizeDomain>(levelInfo.intelSsdDefStripSize);
                     raidLevelData.UpdateNumber = updateId;
 
                     row = raidLevelData.CreateOrUpdate(_staticSystemDataSet);
@@ -245,22 +244,22 @@ namespace PSI
 
                 // This is a second pass over the same levels. Every level's row already exists by
                 // now, so a migration may point to a level that comes later in the dictionary.
-                foreach (var raidLevel in raidInfo.raidLevelInfo.Values)
+                foreach (var levelInfo in raidInfo.raidLevelInfo.Values)
                 {
-                    string raidtype = FindOrCreateRaidType(raidLevel, updateId);
+                    string raidType = FindOrCreateRaidType(levelInfo, updateId);
 
-                    foreach (managed_StripSize stripSize in raidLevel.stripSizesSupported)
+                    foreach (managed_StripSize stripSize in levelInfo.stripSizesSupported)
                     {
-                        row = new SupportedStripSizeData() { RaidType = raidtype, ControllerType = controllerAttributeData.ControllerType, StripSize = ConvertTo<PSI.StripSizeDomain>(stripSize), UpdateNumber = updateId }.CreateOrUpdate(_staticSystemDataSet);
+                        row = new SupportedStripSizeData() { RaidType = raidType, ControllerType = controllerAttributeData.ControllerType, StripSize = ConvertTo<PSI.StripSizeDomain>(stripSize), UpdateNumber = updateId }.CreateOrUpdate(_staticSystemDataSet);
                         if (rowsToDelete.Contains(row))
                         {
                             rowsToDelete.Remove(row);
                         }
                     }
 
-                    foreach (managed_RaidWriteHole writeHoleMode in raidLevel.rwhSupported)
+                    foreach (managed_RaidWriteHole writeHoleMode in levelInfo.rwhSupported)
                     {
-                        row = new RaidWriteHoleModeData() { RaidType = raidtype, ControllerType = controllerAttributeData.ControllerType, RaidWriteHoleMode = ConvertTo<PSI.RaidWriteHoleDomain>(writeHoleMode), UpdateNumber = updateId }.CreateOrUpdate(_staticSystemDataSet);
+                        row = new RaidWriteHoleModeData() { RaidType = raidType, ControllerType = controllerAttributeData.ControllerType, RaidWriteHoleMode = ConvertTo<PSI.RaidWriteHoleDomain>(writeHoleMode), UpdateNumber = updateId }.CreateOrUpdate(_staticSystemDataSet);
                         if (rowsToDelete.Contains(row))
                         {
                             rowsToDelete.Remove(row);
@@ -270,10 +269,10 @@ namespace PSI
                     // Each migration is checked against the whole RAID info before its row is
                     // written. One bad migration aborts the whole update, even if earlier
                     // migration rows were already stored.
-                    foreach (var supportedMigration in raidLevel.supportedMigrations)
+                    foreach (var supportedMigration in levelInfo.supportedMigrations)
                     {
                         // Verify that raid levels are different
-                        if (raidLevel.raidLevel == supportedMigration.raidLevel)
+                        if (levelInfo.raidLevel == supportedMigration.raidLevel)
                         {
                             // From and To raid levels are the same, something must be wrong in ISI
 
@@ -282,7 +281,7 @@ namespace PSI
                             sb.AppendFormat("Invalid system state received from ISI.");
                             sb.AppendLine();
 
-                            sb.AppendFormat("Cannot migrate to and from the same RAID level ({0})", raidLevel.raidLevel);
+                            sb.AppendFormat("Cannot migrate to and from the same RAID level ({0})", levelInfo.raidLevel);
                             sb.AppendLine();
 
                             sb.AppendFormat(
@@ -291,7 +290,7 @@ namespace PSI
                                     controllerAttributeData.ControllerType);
 
                             CancelUpdate(updateId);
-                            RecordExceptonInDataSet(
+                            RecordExceptionInDataSet(
                                                     0,
                                                     updateId,
                                                     "Invalid System State",
@@ -316,7 +315,7 @@ namespace PSI
                             // The message ends with every level the controller reports, with its
                             // minimum and maximum disk counts, so the missing target can be
                             // compared against them in the log.
-                            sb.AppendFormat("Cannot migrate from {0} to {1} because {1} is not a supported raid level for Controller = \"{2}\"", raidLevel.raidLevel, supportedMigration.raidLevel, controllerInfo.controllerName);
+                            sb.AppendFormat("Cannot migrate from {0} to {1} because {1} is not a supported raid level for Controller = \"{2}\"", levelInfo.raidLevel, supportedMigration.raidLevel, controllerInfo.controllerName);
                             sb.AppendLine();
 
                             sb.AppendFormat("Controller Type =  {0}", controllerAttributeData.ControllerType);
@@ -324,14 +323,14 @@ namespace PSI
 
                             sb.AppendFormat("Raid Levels for Controller:");
 
-                            foreach (var rl in raidInfo.raidLevelInfo.Values)
+                            foreach (var listedLevel in raidInfo.raidLevelInfo.Values)
                             {
                                 sb.AppendLine();
-                                sb.AppendFormat("Level {0}, MinDisks {1}, MaxDisk{2}", rl.raidLevel, rl.minDisks, rl.maxDisks);
+                                sb.AppendFormat("Level {0}, MinDisks {1}, MaxDisk{2}", listedLevel.raidLevel, listedLevel.minDisks, listedLevel.maxDisks);
                             }
 
                             CancelUpdate(updateId);
-                            RecordExceptonInDataSet(
+                            RecordExceptionInDataSet(
                                                     0,
                                                     updateId,
                                                     "Invalid System State",
@@ -346,7 +345,7 @@ namespace PSI
                         row = new SupportedMigrationData()
                                   {
                                       ControllerType = controllerAttributeData.ControllerType,
-                                      FromRaidType = raidtype,
+                                      FromRaidType = raidType,
                                       ToRaidType = FindOrCreateRaidType(raidInfo.raidLevelInfo[supportedMigration.raidLevel], updateId),
                                       IsDiskAddRequired = supportedMigration.diskAddRequired,
                                       UpdateNumber = updateId
@@ -638,19 +637,19 @@ namespace PSI
             StringBuilder debug = new StringBuilder();
             // 0 means "not yet set". The first non-zero error code in list order is recorded, not
             // the numerically lowest. For example, codes 0, 7, 3 give 7.
-            int lowestErrorCode = 0;
+            int firstErrorCode = 0;
 
             if (systemState == null)
             {
                 CancelUpdate(updateId);
-                RecordExceptonInDataSet(0, updateId, "systemState is null", string.Empty, false, actionIfAny, new Exception("Driver returned null systemState in ProcessDriverErrors()"));
+                RecordExceptionInDataSet(0, updateId, "systemState is null", string.Empty, false, actionIfAny, new Exception("Driver returned null systemState in ProcessDriverErrors()"));
                 return;
             }
 
             if (systemState.Count == 0)
             {
                 CancelUpdate(updateId);
-                RecordExceptonInDataSet(0, updateId, "Empty systemState", string.Empty, false, actionIfAny, new Exception("Driver returned an empty error list in ProcessDriverErrors()"));
+                RecordExceptionInDataSet(0, updateId, "Empty systemState", string.Empty, false, actionIfAny, new Exception("Driver returned an empty error list in ProcessDriverErrors()"));
                 return;
             }
 
@@ -660,7 +659,7 @@ namespace PSI
             if (error == null)
             {
                 CancelUpdate(updateId);
-                RecordExceptonInDataSet(0, updateId, "Empty error list", string.Empty, false, actionIfAny, new Exception("Driver returned empty error list in ProcessDriverErrors()"));
+                RecordExceptionInDataSet(0, updateId, "Empty error list", string.Empty, false, actionIfAny, new Exception("Driver returned empty error list in ProcessDriverErrors()"));
                 return;
             }
 
@@ -669,9 +668,9 @@ namespace PSI
             for (int i = 0; i < error.Count; i++)
             {
                 PsiData.PsiError psiError = error[i];
-                if (lowestErrorCode == 0)
+                if (firstErrorCode == 0)
                 {
-                    lowestErrorCode = psiError.ErrorCode;
+                    firstErrorCode = psiError.ErrorCode;
                 }
 
                 // Lines are numbered by their position in the list, so line n in the summary, the
@@ -698,8 +697,8 @@ namespace PSI
 
             // An empty error list still cancels the update and records empty text with code 0.
             CancelUpdate(updateId);
-            RecordExceptonInDataSet(
-                                    lowestErrorCode,
+            RecordExceptionInDataSet(
+                                    firstErrorCode,
                                     updateId,
                                     summary.ToString(),
                                     details.ToString(),

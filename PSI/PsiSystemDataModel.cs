@@ -52,17 +52,17 @@ namespace PSI
             if (!File.Exists(libraryPath))
                 return false;
 
-            Assembly objAssembly;
+            Assembly simulatorAssembly;
             try
             {
-                objAssembly = Assembly.LoadFile(libraryPath);
+                simulatorAssembly = Assembly.LoadFile(libraryPath);
             }
             catch (Exception)
             {
                 return false;
             }
 
-            var simulatorType = objAssembly.GetTypes().FirstOrDefault(type => type.IsClass && type.IsAbstract == false &&
+            var simulatorType = simulatorAssembly.GetTypes().FirstOrDefault(type => type.IsClass && type.IsAbstract == false &&
                                                                       type.GetInterface("IProvideSimulation") != null);
             if (simulatorType == null)
                 return false;
@@ -75,8 +75,8 @@ namespace PSI
             if (simulatorInstance == null)
                 return false;
 
-            _snapShotProvier = new DataCamera();
-            if (!simulatorInstance.Start(_snapShotProvier))
+            _snapshotProvider = new DataCamera();
+            if (!simulatorInstance.Start(_snapshotProvider))
                 return false;
             _simulationProvider = simulatorInstance;
             return true;
@@ -93,14 +93,14 @@ namespace PSI
                     return;
                 }
 
-                //count pending snaptshots that are being instaced to pass to the simulator
+                //count pending snapshots that are being instanced to pass to the simulator
                 if (PendingSnapshotCount != null)
                 {
                     // RawValue is treated as the count last published, so only the difference is
                     // added. Example: 7 cached packets and RawValue 4 gives IncrementBy(3),
                     // leaving the counter at 7; a negative difference lowers it.
-                    var cacheSize = _staticChangePackets.Count - PendingSnapshotCount.RawValue;
-                    PendingSnapshotCount.IncrementBy(cacheSize);
+                    var difference = _staticChangePackets.Count - PendingSnapshotCount.RawValue;
+                    PendingSnapshotCount.IncrementBy(difference);
                 }
 
                 // The pending snapshot counter is refreshed even when polling is off or the model
@@ -128,7 +128,7 @@ namespace PSI
                             // recording an error starts its own update and needs the permission
                             // released.
                             CancelUpdate(updateNumber);
-                            RecordExceptonInDataSet(0, updateNumber, "Driver connection does not exist in pollWorker_DoWork()",
+                            RecordExceptionInDataSet(0, updateNumber, "Driver connection does not exist in pollWorker_DoWork()",
                                                                     "Stack Trace:\n" + Environment.StackTrace, false,
                                                                     UpdateReasonDomain.Unknown, new Exception());
                             // Sleeping one polling interval keeps a missing driver connection from
@@ -148,7 +148,7 @@ namespace PSI
                 {
                     // updateNumber may still be -1 here if StartUpdate itself threw.
                     CancelUpdate(updateNumber);
-                    RecordExceptonInDataSet(0, updateNumber, "Exception in pollWorking_DoWork()", exception.Message, false,
+                    RecordExceptionInDataSet(0, updateNumber, "Exception in pollWorking_DoWork()", exception.Message, false,
                                                             UpdateReasonDomain.Unknown, exception);
                     InvokePsiOutOfBandErrorEvent(new object(), updateNumber, exception, DateTime.Now);
                 }
@@ -166,12 +166,10 @@ namespace PSI
 
         private static void pollWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            var data = e.UserState;
         }
 
         private static void pollWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var cancelled = e.Cancelled;
         }
 
         private static void RecordExceptionInEventLog(Exception exception)
@@ -201,7 +199,7 @@ namespace PSI
             EventLog.WriteEntry("PSI", errorText);
         }
 
-        private static void RecordExceptonInDataSet(int errorCode, int errorUpdateId, string errorText, string errorMessage,
+        private static void RecordExceptionInDataSet(int errorCode, int errorUpdateId, string errorText, string errorMessage,
                                                    bool isBusyError, UpdateReasonDomain actionIfAny, Exception exception)
         {
             // A null exception is replaced so the code below can always read Message and
@@ -278,8 +276,6 @@ namespace PSI
             {
                 var nextUpdateid = -1;
 
-                var reasonId = string.Empty;
-
                 if (_staticSystemDataSet == null)
                     return nextUpdateid;
 
@@ -291,7 +287,7 @@ namespace PSI
                 var updateTime = DateTime.Now.ToLocalTime();
 
                 //see if there are any updates already in table
-                var updateTbl = _staticSystemDataSet.Tables["Updates"] as DataTable;
+                var updateTbl = _staticSystemDataSet.Tables["Updates"];
                 // An empty Updates table starts numbering at _updateNumberBase; otherwise the next
                 // number is the highest so far plus one. Example: highest 41 gives 42.
                 if (updateTbl != null)
@@ -304,7 +300,6 @@ namespace PSI
                             dataRow => (Int32)dataRow["UpdateNumber"]).Last();
 
                         nextUpdateid = (Int32)highestRow["UpdateNumber"] + 1;
-                        var lastReason = (string)highestRow["UpdateReason"];
                     }
 
                 // This assumes the "Updates" table exists; if it is missing, the line throws while

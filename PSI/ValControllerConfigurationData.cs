@@ -18,36 +18,36 @@ namespace PSI {
             List<DataRow> newRowList = new List<DataRow>();
             // Only managed_ControllerInfo items are taken from the state; other kinds of values in
             // systemState are ignored, and an empty state yields an empty list.
-            foreach ( PsiData.managed_ControllerInfo x in PsiSystemDataModel.GetItemsFromSystemState<PsiData.managed_ControllerInfo>(systemState.Values)) {
+            foreach ( PsiData.managed_ControllerInfo controllerInfo in PsiSystemDataModel.GetItemsFromSystemState<PsiData.managed_ControllerInfo>(systemState.Values)) {
                 // Every configuration column except Controller and ControllerID comes from the
                 // AHCI CSMI block, so all these fields share one source.
-                PsiData.managed_AhciControllerCsmiConfig ackctemp = x.ahciCsmiConfig;
-                Controller = x.controllerName;
-                ControllerID = x.controllerHandle;
-                BiosMajorRevision = ackctemp.BiosMajorRevision;
-                BiosMinorRevision = ackctemp.BiosMinorRevision;
-                BiosBuildRevision = ackctemp.BiosBuildRevision;
-                BiosReleaseRevision = ackctemp.BiosReleaseRevision;
-                BoardId = ackctemp.BoardId;
-                BusType = ackctemp.BusType;
-                ControllerClass = ackctemp.ControllerClass;
-                ControllerFlags = ackctemp.ControllerFlags;
-                FirmwareMajorRevision = ackctemp.FirmwareMajorRevision;
-                FirmwareMinorRevision = ackctemp.FirmwareMinorRevision;
-                FirmwareBuildRevision = ackctemp.FirmwareBuildRevision;
-                FirmwareReleaseRevision = ackctemp.FirmwareReleaseRevision;
-                RedundantBiosMajorRevision = ackctemp.RedundantBiosMajorRevision;
-                RedundantBiosMinorRevision = ackctemp.RedundantBiosMinorRevision;
-                RedundantBiosBuildRevion = ackctemp.RedundantBiosBuildRevion;
-                RedundantBiosReleaseRevision = ackctemp.RedundantBiosReleaseRevision;
-                RedundantFirmwareMajorRevision = ackctemp.RedundantFirmwareMajorRevision;
-                RedundantFirmwareMinorRevision = ackctemp.RedundantFirmwareMinorRevision;
-                RedundantFirmwareBuildRevision = ackctemp.RedundantFirmwareBuildRevision;
-                RedundantFirmwareReleaseRevision = ackctemp.RedundantFirmwareReleaseRevision;
-                SerialNumber = ackctemp.SerialNumber;
-                SlotNumber = ackctemp.SlotNumber;
-                OfflineReason = ackctemp.OfflineReason;
-                Status = ackctemp.Status;
+                PsiData.managed_AhciControllerCsmiConfig csmiConfig = controllerInfo.ahciCsmiConfig;
+                Controller = controllerInfo.controllerName;
+                ControllerID = controllerInfo.controllerHandle;
+                BiosMajorRevision = csmiConfig.BiosMajorRevision;
+                BiosMinorRevision = csmiConfig.BiosMinorRevision;
+                BiosBuildRevision = csmiConfig.BiosBuildRevision;
+                BiosReleaseRevision = csmiConfig.BiosReleaseRevision;
+                BoardId = csmiConfig.BoardId;
+                BusType = csmiConfig.BusType;
+                ControllerClass = csmiConfig.ControllerClass;
+                ControllerFlags = csmiConfig.ControllerFlags;
+                FirmwareMajorRevision = csmiConfig.FirmwareMajorRevision;
+                FirmwareMinorRevision = csmiConfig.FirmwareMinorRevision;
+                FirmwareBuildRevision = csmiConfig.FirmwareBuildRevision;
+                FirmwareReleaseRevision = csmiConfig.FirmwareReleaseRevision;
+                RedundantBiosMajorRevision = csmiConfig.RedundantBiosMajorRevision;
+                RedundantBiosMinorRevision = csmiConfig.RedundantBiosMinorRevision;
+                RedundantBiosBuildRevion = csmiConfig.RedundantBiosBuildRevion;
+                RedundantBiosReleaseRevision = csmiConfig.RedundantBiosReleaseRevision;
+                RedundantFirmwareMajorRevision = csmiConfig.RedundantFirmwareMajorRevision;
+                RedundantFirmwareMinorRevision = csmiConfig.RedundantFirmwareMinorRevision;
+                RedundantFirmwareBuildRevision = csmiConfig.RedundantFirmwareBuildRevision;
+                RedundantFirmwareReleaseRevision = csmiConfig.RedundantFirmwareReleaseRevision;
+                SerialNumber = csmiConfig.SerialNumber;
+                SlotNumber = csmiConfig.SlotNumber;
+                OfflineReason = csmiConfig.OfflineReason;
+                Status = csmiConfig.Status;
                 this.UpdateNumber = updateId;
                 // The same instance is reused for every controller: each pass overwrites all
                 // properties before CreateOrUpdate reads them, so no field can be skipped here
