@@ -51,8 +51,7 @@ namespace PSI
 			// After validation this is always true; "enable" is sent only when a value exists.
 			if (EnableCache.HasValue==true)
 			{
-                if (EnableCache.HasValue == true)
-                    dict.Add("enable", EnableCache.Value);
+				dict.Add("enable", EnableCache.Value);
 			}
 
 			return dict;
@@ -81,7 +80,7 @@ namespace PSI
 				return false;
 			}
 			
-			if (EnableCache.HasValue==false || EnableCache.HasValue == false)
+			if (EnableCache.HasValue==false)
 			{
 				validationError = new PsiActionValidationException(Action, "EnableCache", "Required parameter 'EnableCache' has not been set");
 				return false;

@@ -343,18 +343,18 @@ namespace PSI
 				if ((returnRow["Controller"] as string) == (newRow["Controller"] as string) &&
 					(uint)returnRow["ControllerID"] == (uint)newRow["ControllerID"] &&
 					(returnRow["ControllerType"] as string) == (newRow["ControllerType"] as string) &&
-					(int?)(returnRow["ScsiHost"] as Byte?) == (int?)(newRow["ScsiHost"] as Byte?) &&
-					(int?)(returnRow["ScsiBus"] as Byte?) == (int?)(newRow["ScsiBus"] as Byte?) &&
-					(int?)(returnRow["ScsiTarget"] as Byte?) == (int?)(newRow["ScsiTarget"] as Byte?) &&
-					(int?)(returnRow["ScsiLun"] as Byte?) == (int?)(newRow["ScsiLun"] as Byte?) &&
-					(int)(uint)returnRow["TotalNumberPorts"] == (int)(uint)newRow["TotalNumberPorts"] &&
-					(int)(uint)returnRow["TotalSupportedDisks"] == (int)(uint)newRow["TotalSupportedDisks"] &&
-					(int?)(returnRow["VendorId"] as UInt16?) == (int?)(newRow["VendorId"] as UInt16?) &&
-					(int?)(returnRow["DeviceId"] as UInt16?) == (int?)(newRow["DeviceId"] as UInt16?) &&
-					(int?)(returnRow["SubsystemId"] as UInt16?) == (int?)(newRow["SubsystemId"] as UInt16?) &&
-					(int?)(returnRow["HardwareRevision"] as Byte?) == (int?)(newRow["HardwareRevision"] as Byte?) &&
-					(int?)(returnRow["SubClassCode"] as Byte?) == (int?)(newRow["SubClassCode"] as Byte?) &&
-					(int?)(returnRow["SubVendorId"] as UInt16?) == (int?)(newRow["SubVendorId"] as UInt16?) &&
+					(returnRow["ScsiHost"] as Byte?) == (newRow["ScsiHost"] as Byte?) &&
+					(returnRow["ScsiBus"] as Byte?) == (newRow["ScsiBus"] as Byte?) &&
+					(returnRow["ScsiTarget"] as Byte?) == (newRow["ScsiTarget"] as Byte?) &&
+					(returnRow["ScsiLun"] as Byte?) == (newRow["ScsiLun"] as Byte?) &&
+					(uint)returnRow["TotalNumberPorts"] == (uint)newRow["TotalNumberPorts"] &&
+					(uint)returnRow["TotalSupportedDisks"] == (uint)newRow["TotalSupportedDisks"] &&
+					(returnRow["VendorId"] as UInt16?) == (newRow["VendorId"] as UInt16?) &&
+					(returnRow["DeviceId"] as UInt16?) == (newRow["DeviceId"] as UInt16?) &&
+					(returnRow["SubsystemId"] as UInt16?) == (newRow["SubsystemId"] as UInt16?) &&
+					(returnRow["HardwareRevision"] as Byte?) == (newRow["HardwareRevision"] as Byte?) &&
+					(returnRow["SubClassCode"] as Byte?) == (newRow["SubClassCode"] as Byte?) &&
+					(returnRow["SubVendorId"] as UInt16?) == (newRow["SubVendorId"] as UInt16?) &&
 					(returnRow["MaxTotalRaidDisks"] as uint?) == (newRow["MaxTotalRaidDisks"] as uint?) &&
 					(returnRow["MaxDisksPerArray"] as uint?) == (newRow["MaxDisksPerArray"] as uint?) &&
 					(returnRow["MaxVolumesPerArray"] as uint?) == (newRow["MaxVolumesPerArray"] as uint?) &&

@@ -31,9 +31,9 @@ namespace PSI
         {
             List<DataRow> result = new List<DataRow>();
 
-            ConcatenatedVolumeID = (uint)ngsaInfo.ConcatenatedVolumeHandle;
-            FastDiskHandle = (uint)ngsaInfo.FastDiskHandle;
-            AcceleratedDiskHandle = (uint)ngsaInfo.AcceleratedDiskHandle;
+            ConcatenatedVolumeID = ngsaInfo.ConcatenatedVolumeHandle;
+            FastDiskHandle = ngsaInfo.FastDiskHandle;
+            AcceleratedDiskHandle = ngsaInfo.AcceleratedDiskHandle;
             InitialDataLocation = PsiSystemDataModel.ConvertTo<NgsaInitialDataLocationDomain>(ngsaInfo.InitialDataLocation);
             SeparationMode = PsiSystemDataModel.ConvertTo<NgsaSeparationModeDomain>(ngsaInfo.SeparationMode);
             MigrationType = PsiSystemDataModel.ConvertTo<NgsaMigrationTypeDomain>(ngsaInfo.MigrationType);

@@ -28,8 +28,8 @@ namespace PSI
 
                 foreach (var ngsaDiskPair in newNgsaDiskPairs)
                 {
-                    SlowDiskHandle = (uint)ngsaDiskPair.slowDisk;
-                    FastDiskHandle = (uint)ngsaDiskPair.fastDisk;
+                    SlowDiskHandle = ngsaDiskPair.slowDisk;
+                    FastDiskHandle = ngsaDiskPair.fastDisk;
                     NgsaDiskPairStatus = PsiSystemDataModel.ConvertTo<NgsaDiskPairStatusDomain>(ngsaDiskPair.status);
                     // The update number is written to the row but is not part of the change
                     // comparison.

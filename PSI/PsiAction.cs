@@ -187,7 +187,7 @@ namespace PSI
         /// <summary>
         /// Cache Volume Size
         /// </summary>
-        public ulong CacheVolumeSize = UInt64.MaxValue;
+        public ulong CacheVolumeSize = DEFAULT_CACHE_VOLUME_SIZE;
 
         /// <summary>
         /// Fast Disk Id
@@ -761,13 +761,11 @@ namespace PSI
             }
 
             // "NgsaControllerHandle" carries ControllerID, not the ControllerData object.
-            Dictionary<string, object> separateConcatenationAction = new Dictionary<string, object>
+            return new Dictionary<string, object>
             {
                 { "name", Enum.GetName(Action.GetType(), Action) },
                 { "NgsaControllerHandle", NgsaControllerHandle.ControllerID }
             };
-
-            return separateConcatenationAction;
         }
     }
 
@@ -839,12 +837,11 @@ namespace PSI
             }
 
             // "SelectedDiskHandle" carries the disk's DeviceID.
-            Dictionary<string, object> IntelHybridDiskSubClassCodeSwitchAction = new Dictionary<string, object>
+            return new Dictionary<string, object>
             {
                 { "name", Enum.GetName(this.Action.GetType(), this.Action) },
                 { "SelectedDiskHandle", this.SelectedDiskData.DeviceID }
             };
-            return IntelHybridDiskSubClassCodeSwitchAction;
         }
     }
 

@@ -44,7 +44,7 @@ namespace PSI
             // The value column is read-only and the primary key, so a value cannot be edited or
             // repeated.
             valueColumn.ReadOnly = true;
-            DataColumn descriptionColumn = result.Columns.Add("description", typeof(string));
+            result.Columns.Add("description", typeof(string));
             result.Constraints.Add("DomainDomain_PK", valueColumn, true);
 
             return result;

@@ -44,8 +44,7 @@ namespace PSI
                 // The cast unboxes, so T must match the column's stored type exactly; reading an
                 // int column as long throws InvalidCastException. A DBNull cell returns
                 // default(T), such as 0 for int or null for string.
-                T field = this.Row.IsNull(columnName) ? default(T) : (T)this.Row[columnName];
-                return field;
+                return this.Row.IsNull(columnName) ? default(T) : (T)this.Row[columnName];
             }
             catch (Exception ex)
             {
@@ -61,7 +60,7 @@ namespace PSI
         /// <param name="value">value to be set</param>
         public void SetField<T>(string columnName, T value)
         {
-            this.Row[columnName] = (object)value;
+            this.Row[columnName] = value;
         }
     }
 }

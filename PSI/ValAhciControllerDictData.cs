@@ -542,8 +542,7 @@ namespace PSI
             // Rows.Find searches by the table's primary key, so the table must have one defined on
             // ScsiHost. A table without a primary key throws MissingPrimaryKeyException. If no row
             // has this key, the result is null.
-            DataRow updateRow = datasetToSearch.Tables[TableName].Rows.Find(keyValue);
-            return updateRow;
+            return datasetToSearch.Tables[TableName].Rows.Find(keyValue);
         }
 
         /// <summary>
